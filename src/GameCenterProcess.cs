@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class GameCenterProcess : MonoBehaviour {
+
+	private int count ; 
+	
+	void OnAwake()
+	{
+
+	}
+
+}
