@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class MainMenuDirector : MonoBehaviour {
+public partial class MainMenuDirector : MonoBehaviour {
 
     public static MainMenuDirector mInstance;
 

@@ -10,7 +10,7 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 
-public class MainMenuDirector : MonoBehaviour
+public partial class MainMenuDirector : MonoBehaviour
 {
     public static MainMenuDirector mInstance;
 

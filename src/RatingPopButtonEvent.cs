@@ -84,6 +84,8 @@ public class RatingPopButtonEvent : MonoBehaviour
                 // is enabled at once.
                 MainMenuDirector.mInstance.acceptCheckbox.isChecked = true;
                 MainMenuDirector.mInstance.acceptBtn.isEnabled = MainMenuDirector.mInstance.acceptCheckbox.isChecked;
+                // When the agreement is reopened from the menu, the accept label reads OK instead.
+                MainMenuDirector.mInstance.AcceptLabel.GetComponent<UILabel>().text = "OK";
                 break;
             case RatingPopButtonEvent.ButtonName.AgreeCheckbox:
                 MainMenuDirector.mInstance.acceptBtn.isEnabled = MainMenuDirector.mInstance.acceptCheckbox.isChecked;

@@ -1,0 +1,87 @@
+// The scenes the scripts load, built as the Unity player reads them from a scene file: the objects,
+// components and inspector values the scripts look up. Art is left out; widgets carry their texts.
+using UnityEngine;
+
+public static partial class Scenes
+{
+    public static void Register()
+    {
+        Engine.AddScene("Loading", Loading);
+        Engine.AddScene("MainMenu", MainMenu);
+    }
+
+    public static GameObject Obj(string name, GameObject parent = null, bool active = true)
+    {
+        GameObject go = new GameObject(name);
+        if (parent != null) go.transform.parent = parent.transform;
+        go.SetActive(active);
+        return go;
+    }
+
+    public static UILabel Label(string name, GameObject parent, string text)
+    {
+        UILabel label = Obj(name, parent).AddComponent<UILabel>();
+        label.text = text;
+        return label;
+    }
+
+    private static void Loading()
+    {
+        Label("Loading", null, "Loading...").gameObject.AddComponent<LoadingToMainMenu>();
+        Obj("HeyzapManager").AddComponent<HeyzapManager>();
+    }
+
+    private static void MainMenu()
+    {
+        MainMenuDirector director = Obj("MainMenuDirector").AddComponent<MainMenuDirector>();
+        director.MainMenuPanel = Obj("MainMenuPanel", null, false);
+        RatingButton(director.MainMenuPanel, RatingPopButtonEvent.ButtonName.ShowAgreement, "Terms of use");
+        RatingButton(director.MainMenuPanel, RatingPopButtonEvent.ButtonName.PrivacyData, "Privacy");
+
+        director.RatingPopPanel = Obj("RatingPopPanel", null, false);
+        Label("Title", director.RatingPopPanel, "Enjoying the game? Please rate it!");
+        RatingButton(director.RatingPopPanel, RatingPopButtonEvent.ButtonName.RatingNow, "Rate now");
+        RatingButton(director.RatingPopPanel, RatingPopButtonEvent.ButtonName.RemindLater, "Remind me later");
+        RatingButton(director.RatingPopPanel, RatingPopButtonEvent.ButtonName.NeverRemind, "No, thanks");
+
+        director.RecommendPopPanel = Obj("RecommendPopPanel");
+        Label("Title", director.RecommendPopPanel, "Try our other game!");
+        RecommendButton(director.RecommendPopPanel, RecommendPopButtonEvent.ButtonName.Download, "Download");
+        RecommendButton(director.RecommendPopPanel, RecommendPopButtonEvent.ButtonName.Close, "Close");
+
+        director.TermsPopPanel = Obj("TermsPopPanel", null, false);
+        Label("Title", director.TermsPopPanel, "Terms of use and privacy policy");
+        GameObject agree = Obj("AgreeCheckbox", director.TermsPopPanel);
+        director.acceptCheckbox = agree.AddComponent<UICheckbox>();
+        agree.AddComponent<UILabel>().text = "I have read and agree";
+        agree.AddComponent<RatingPopButtonEvent>().buttonName = RatingPopButtonEvent.ButtonName.AgreeCheckbox;
+        director.acceptBtn = RatingButton(director.TermsPopPanel, RatingPopButtonEvent.ButtonName.AcceptTerms, null).AddComponent<UIImageButton>();
+        director.AcceptLabel = Label("Label", director.acceptBtn.gameObject, "Accept").gameObject;
+        RatingButton(director.TermsPopPanel, RatingPopButtonEvent.ButtonName.OpenPrivacyPolicy, "Privacy policy");
+        RatingButton(director.TermsPopPanel, RatingPopButtonEvent.ButtonName.OpenTermsOfUse, "Terms of use");
+
+        director.privacyDataPanel = Obj("PrivacyDataPanel", null, false);
+        RatingButton(director.privacyDataPanel, RatingPopButtonEvent.ButtonName.CheckUnityData, "Analytics data");
+        RatingButton(director.privacyDataPanel, RatingPopButtonEvent.ButtonName.CheckGameData, "Game data");
+        RatingButton(director.privacyDataPanel, RatingPopButtonEvent.ButtonName.ClosePrivacyData, "Close");
+
+        director.gameDataPanel = Obj("GameDataPanel", null, false);
+        Label("Title", director.gameDataPanel, "The game keeps your settings, coins and progress on this device.");
+        RatingButton(director.gameDataPanel, RatingPopButtonEvent.ButtonName.DeleteGameData, "Delete game data");
+        RatingButton(director.gameDataPanel, RatingPopButtonEvent.ButtonName.CloseCheckGameData, "Close");
+    }
+
+    /// <summary>A button object named after its ButtonName, with its caption (none: no label).</summary>
+    private static GameObject RatingButton(GameObject panel, RatingPopButtonEvent.ButtonName name, string caption)
+    {
+        GameObject button = Obj(name.ToString(), panel);
+        if (caption != null) button.AddComponent<UILabel>().text = caption;
+        button.AddComponent<RatingPopButtonEvent>().buttonName = name;
+        return button;
+    }
+
+    private static void RecommendButton(GameObject panel, RecommendPopButtonEvent.ButtonName name, string caption)
+    {
+        Label(name.ToString(), panel, caption).gameObject.AddComponent<RecommendPopButtonEvent>().buttonName = name;
+    }
+}

@@ -1,0 +1,71 @@
+// The host's typed commands, one per line: click <path>, wait <seconds>, show, quit. What a person
+// would see is each active object's visible components; every change to it is printed.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+public class Shell
+{
+    public bool quit;
+    public double waitUntil;
+    private List<string> shown = new List<string>();
+    private string scene;
+
+    public void Run(string line, double now)
+    {
+        string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+        string arg = words.Length > 1 ? words[1] : "";
+        switch (words.Length == 0 ? "" : words[0])
+        {
+            case "": break;
+            case "click": Click(arg); break;
+            case "wait": waitUntil = now + double.Parse(arg, CultureInfo.InvariantCulture); break;
+            case "show": Console.WriteLine(string.Join(Environment.NewLine, Screen())); break;
+            case "quit": quit = true; break;
+            default: Console.WriteLine("commands: click <path>, wait <seconds>, show, quit"); break;
+        }
+    }
+
+    /// <summary>An NGUI tap: OnClick to the object's components, unless it is hidden or a disabled button.</summary>
+    public static void Click(string path)
+    {
+        GameObject target = GameObject.Find(path);
+        UIImageButton button = target == null ? null : target.GetComponent<UIImageButton>();
+        if (target == null) Console.WriteLine("nothing to click at " + path);
+        else if (button != null && !button.isEnabled) Console.WriteLine(path + " is disabled");
+        else target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>The active objects with something visible: "path: what it shows".</summary>
+    public static List<string> Screen()
+    {
+        List<string> lines = new List<string>();
+        foreach (GameObject go in Engine.Objects.Where(o => o.activeInHierarchy))
+        {
+            string seen = string.Join(" ", go.GetComponents<Component>().Where(c => !(c is Behaviour b) || b.enabled).Select(c => c.Describe()).Where(d => d != null));
+            if (seen.Length > 0) lines.Add(Path(go.transform) + ": " + seen);
+        }
+        return lines;
+    }
+
+    private static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
+
+    public void PrintChanges()
+    {
+        List<string> now = Screen();
+        if (scene != Application.loadedLevelName)
+        {
+            scene = Application.loadedLevelName;
+            Console.WriteLine("== " + scene + " ==");
+            now.ForEach(Console.WriteLine);
+        }
+        else
+        {
+            foreach (string gone in shown.Except(now)) Console.WriteLine("- " + gone);
+            foreach (string added in now.Except(shown)) Console.WriteLine("+ " + added);
+        }
+        shown = now;
+    }
+}

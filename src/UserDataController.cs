@@ -1,0 +1,91 @@
+/*
+ * The user's stored flags and settings, kept in PlayerPrefs: first use and old user, the ads flag,
+ * the accepted privacy version and its toggle, the login count (one login counted per start), the
+ * rating and the recommended download.
+ */
+using UnityEngine;
+
+public class UserDataController
+{
+    /// <summary>
+    /// The first use of the class in a run counts one login.
+    /// </summary>
+    static UserDataController()
+    {
+        PlayerPrefs.SetInt("LoginCount", PlayerPrefs.GetInt("LoginCount", 0) + 1);
+    }
+
+    //======================================================
+
+    public static bool IsFirstUseApp()
+    {
+        return PlayerPrefs.GetInt("IsFirstUseApp", 1) == 1;
+    }
+
+    public static void SetIsFirstUseApp()
+    {
+        PlayerPrefs.SetInt("IsFirstUseApp", 0);
+    }
+
+    /// <summary>
+    /// Installs from before this flag existed count as old users.
+    /// </summary>
+    public static bool GetOldUser()
+    {
+        return PlayerPrefs.GetInt("OldUser", 1) == 1;
+    }
+
+    public static void SetOldUser(bool isOldUser)
+    {
+        PlayerPrefs.SetInt("OldUser", isOldUser ? 1 : 0);
+    }
+
+    public static void SetAdMob(bool isAdMobOn)
+    {
+        PlayerPrefs.SetInt("AdMob", isAdMobOn ? 1 : 0);
+    }
+
+    //======================================================
+
+    public static string GetGDPRVersion()
+    {
+        return PlayerPrefs.GetString("GDPRVersion", string.Empty);
+    }
+
+    public static void SetGDPRVersion(string version)
+    {
+        PlayerPrefs.SetString("GDPRVersion", version);
+    }
+
+    public static bool GetGDPRToggleStatus()
+    {
+        return PlayerPrefs.GetInt("GDPRToggleStatus", 0) == 1;
+    }
+
+    public static void SetGDPRToggleStatus(bool isOn)
+    {
+        PlayerPrefs.SetInt("GDPRToggleStatus", isOn ? 1 : 0);
+    }
+
+    //======================================================
+
+    public static int GetLoginCount()
+    {
+        return PlayerPrefs.GetInt("LoginCount", 0);
+    }
+
+    public static bool HasRatedInAppstore()
+    {
+        return PlayerPrefs.GetInt("RatedInAppstore", 0) == 1;
+    }
+
+    public static void VerifyAppstoreRating()
+    {
+        PlayerPrefs.SetInt("RatedInAppstore", 1);
+    }
+
+    public static void VerifyDownloadRecommend()
+    {
+        PlayerPrefs.SetInt("DownloadRecommend", 1);
+    }
+}

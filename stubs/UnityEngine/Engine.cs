@@ -1,0 +1,286 @@
+// Stand-in for the Unity player's core (not a Unity type): the frame step, scene loading with Awake
+// held back until the scene is built, messages found by name through reflection, Invoke timers,
+// coroutines and pending destroys. The host drives it; tests step it with a fixed delta.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
+
+namespace UnityEngine
+{
+    public static class Engine
+    {
+        internal sealed class Timer
+        {
+            internal readonly MonoBehaviour owner;
+            internal readonly string method;
+            internal readonly float at;
+
+            internal Timer(MonoBehaviour owner, string method, float at) { this.owner = owner; this.method = method; this.at = at; }
+        }
+
+        internal static readonly List<GameObject> objects = new List<GameObject>();
+        internal static readonly List<Behaviour> behaviours = new List<Behaviour>();
+        internal static readonly List<Timer> timers = new List<Timer>();
+        private static readonly List<Coroutine> coroutines = new List<Coroutine>();
+        private static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
+        private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        private static List<Behaviour> built;
+        private static string pendingLevel;
+
+        /// <summary>Tests set this: a script's exception then fails the test instead of being logged.</summary>
+        public static bool ThrowExceptions;
+
+        static Engine()
+        {
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        }
+
+        public static void AddScene(string name, Action build) { scenes[name] = build; }
+
+        /// <summary>Every live object, in creation order.</summary>
+        public static IEnumerable<GameObject> Objects { get { return objects.Where(o => !o.destroyed); } }
+
+        /// <summary>Back to an empty engine: no objects, time zero, empty PlayerPrefs in memory.</summary>
+        public static void Reset()
+        {
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
+            }
+            objects.Clear();
+            behaviours.Clear();
+            timers.Clear();
+            coroutines.Clear();
+            destroys.Clear();
+            pendingLevel = null;
+            built = null;
+            Time.time = Time.deltaTime = 0f;
+            Time.frameCount = 0;
+            Application.loadedLevelName = null;
+            PlayerPrefs.Clear(null);
+        }
+
+        /// <summary>Loads a scene now, as the player does for its first scene.</summary>
+        public static void LoadLevel(string name)
+        {
+            if (!scenes.TryGetValue(name, out Action build))
+            {
+                Debug.LogError("Level '" + name + "' couldn't be loaded because it has not been added to the build settings.");
+                return;
+            }
+            foreach (GameObject go in objects.Where(o => !o.destroyed && o.transform.root.gameObject.keepOnLoad == false).ToList())
+                if (go.transform.parent == null) DestroyNow(go);
+            Application.loadedLevelName = name;
+            built = new List<Behaviour>();
+            try { build(); }
+            finally
+            {
+                List<Behaviour> awake = built;
+                built = null;
+                foreach (Behaviour b in awake) Wake(b);
+            }
+        }
+
+        internal static void RequestLoad(string name) { pendingLevel = name; }
+
+        public static void Step(float deltaTime)
+        {
+            Time.deltaTime = deltaTime;
+            Time.time += deltaTime;
+            Time.frameCount++;
+            foreach (Behaviour b in behaviours.ToArray())
+                if (b.IsLive && !b.started) { b.started = true; Call(b, "Start", null); }
+            foreach (Behaviour b in behaviours.ToArray())
+                if (b.IsLive && b.started) Call(b, "Update", null);
+            RunTimers();
+            RunCoroutines();
+            foreach (Behaviour b in behaviours.ToArray())
+                if (b.IsLive && b.started) Call(b, "LateUpdate", null);
+            foreach ((Object obj, float at) d in destroys.ToArray())
+                if (d.at <= Time.time) { destroys.Remove(d); DestroyNow(d.obj); }
+            if (pendingLevel != null)
+            {
+                string level = pendingLevel;
+                pendingLevel = null;
+                LoadLevel(level);
+            }
+        }
+
+        internal static GameObject Find(string path)
+        {
+            string[] parts = path.TrimStart('/').Split(new[] { '/' }, 2);
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (go.destroyed || go.name != parts[0] || (path.StartsWith("/") && go.transform.parent != null)) continue;
+                Transform t = parts.Length == 1 ? go.transform : go.transform.Find(parts[1]);
+                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+            }
+            return null;
+        }
+
+        internal static Component Create(Type type)
+        {
+            ConstructorInfo ctor = type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+            return (Component)(ctor != null ? ctor.Invoke(null) : RuntimeHelpers.GetUninitializedObject(type));
+        }
+
+        internal static Component Attach(GameObject go, Component c)
+        {
+            c.owner = go;
+            go.components.Add(c);
+            if (c is Behaviour b) behaviours.Add(b);
+            return c;
+        }
+
+        /// <summary>A component added at run time wakes at once; while a scene is built it waits.</summary>
+        internal static void Added(Component c)
+        {
+            if (!(c is Behaviour b)) return;
+            if (built != null) built.Add(b);
+            else Wake(b);
+        }
+
+        private static void Wake(Behaviour b)
+        {
+            if (b.destroyed || b.awoken || !b.gameObject.activeInHierarchy) return;
+            b.awoken = true;
+            Call(b, "Awake", null);
+            if (b.IsLive) Call(b, "OnEnable", null);
+        }
+
+        internal static List<Behaviour> LiveBehaviours(GameObject go)
+        {
+            return Subtree(go.transform).SelectMany(t => t.gameObject.components).OfType<Behaviour>().Where(b => b.IsLive).ToList();
+        }
+
+        private static IEnumerable<Transform> Subtree(Transform t)
+        {
+            return new[] { t }.Concat(t.children.ToList().SelectMany(Subtree));
+        }
+
+        internal static void ActivityChanged(List<Behaviour> before, List<Behaviour> after)
+        {
+            if (built != null) return;
+            foreach (Behaviour b in before.Except(after)) Call(b, "OnDisable", null);
+            foreach (Behaviour b in after.Except(before))
+                if (!b.awoken) Wake(b);
+                else Call(b, "OnEnable", null);
+        }
+
+        internal static void Destroy(Object obj, float t)
+        {
+            if (obj != null) destroys.Add((obj, Time.time + t));
+        }
+
+        private static void DestroyNow(Object obj)
+        {
+            if (obj == null) return;
+            if (obj is Component c && !(c is Transform))
+            {
+                if (c is Behaviour b && b.IsLive) Call(b, "OnDisable", null);
+                if (c is Behaviour w && w.awoken) Call(w, "OnDestroy", null);
+                c.destroyed = true;
+                c.owner.components.Remove(c);
+                if (c is Behaviour r) behaviours.Remove(r);
+                return;
+            }
+            GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
+            List<Transform> all = Subtree(go.transform).ToList();
+            List<Behaviour> all_b = all.SelectMany(t => t.gameObject.components).OfType<Behaviour>().ToList();
+            foreach (Behaviour b in all_b.Where(b => b.IsLive).ToList()) Call(b, "OnDisable", null);
+            foreach (Behaviour b in all_b.Where(b => b.awoken).ToList()) Call(b, "OnDestroy", null);
+            go.transform.SetParent(null);
+            foreach (Transform t in all)
+            {
+                t.gameObject.destroyed = true;
+                foreach (Component comp in t.gameObject.components) comp.destroyed = true;
+                objects.Remove(t.gameObject);
+            }
+            behaviours.RemoveAll(b => b.destroyed);
+        }
+
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            Coroutine co = new Coroutine(owner, routine);
+            Resume(co);
+            if (!co.done) coroutines.Add(co);
+            return co;
+        }
+
+        private static void Resume(Coroutine co)
+        {
+            bool more;
+            try { more = co.routine.MoveNext(); }
+            catch (Exception e) when (!ThrowExceptions) { Debug.LogException(e); more = false; }
+            if (!more) { co.done = true; return; }
+            object current = co.routine.Current;
+            co.resumeFrame = Time.frameCount + 1;
+            if (current is WaitForSeconds w) co.waitFor = Time.time + w.seconds;
+            else if (current is IEnumerator nested) co.waitFor = StartCoroutine(co.owner, nested);
+            else co.waitFor = current;
+        }
+
+        private static bool Waiting(Coroutine co)
+        {
+            switch (co.waitFor)
+            {
+                case float until: return Time.time < until;
+                case WWW www: return !www.isDone;
+                case Coroutine other: return !other.done;
+                default: return Time.frameCount < co.resumeFrame;
+            }
+        }
+
+        private static void RunCoroutines()
+        {
+            foreach (Coroutine co in coroutines.ToArray())
+            {
+                if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.done = true; coroutines.Remove(co); continue; }
+                if (Waiting(co)) continue;
+                Resume(co);
+                if (co.done) coroutines.Remove(co);
+            }
+        }
+
+        private static void RunTimers()
+        {
+            foreach (Timer t in timers.Where(t => t.at <= Time.time).ToList())
+            {
+                timers.Remove(t);
+                if (!t.owner.destroyed) Call(t.owner, t.method, null);
+            }
+        }
+
+        /// <summary>Calls a message by name, at any access level; false when the component has no such method.</summary>
+        internal static bool Call(Component c, string name, object arg)
+        {
+            MethodInfo m = FindMethod(c.GetType(), name);
+            if (m == null) return false;
+            try
+            {
+                object result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
+                if (result is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
+            }
+            catch (TargetInvocationException e) when (!ThrowExceptions) { Debug.LogException(e.InnerException); }
+            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            return true;
+        }
+
+        private static MethodInfo FindMethod(Type type, string name)
+        {
+            if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
+            for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
+            return methods[(type, name)] = found;
+        }
+    }
+}

@@ -1,0 +1,197 @@
+// Stand-in for the Unity engine (UnityEngine): the object model the game's scripts use — objects
+// that compare equal to null once destroyed, game objects with components, transforms and the
+// hierarchy, behaviours with their messages, Invoke and coroutines. Only what the scripts call.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    public class Object
+    {
+        internal bool destroyed;
+        private string objectName;
+
+        public virtual string name { get { return objectName; } set { objectName = value; } }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = a is null || a.destroyed, bNull = b is null || b.destroyed;
+            return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+
+        public static implicit operator bool(Object o) { return o != null; }
+
+        public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
+
+        public override int GetHashCode() { return base.GetHashCode(); }
+
+        public override string ToString() { return name; }
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+
+        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
+
+        public static void DontDestroyOnLoad(Object obj)
+        {
+            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+        }
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeSelfField = true, keepOnLoad;
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name)
+        {
+            this.name = name;
+            Engine.Attach(this, new Transform());
+            Engine.objects.Add(this);
+        }
+
+        public Transform transform { get { return (Transform)components[0]; } }
+        public string tag { get; set; } = "Untagged";
+        public int layer { get; set; }
+        public bool activeSelf { get { return activeSelfField; } }
+        public bool activeInHierarchy { get { return activeSelfField && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+
+        public void SetActive(bool value)
+        {
+            if (activeSelfField == value || destroyed) return;
+            List<Behaviour> before = Engine.LiveBehaviours(this);
+            activeSelfField = value;
+            Engine.ActivityChanged(before, Engine.LiveBehaviours(this));
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        public Component AddComponent(Type type)
+        {
+            Component c = Engine.Attach(this, Engine.Create(type));
+            Engine.Added(c);
+            return c;
+        }
+
+        public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+
+        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
+
+        public static GameObject Find(string name) { return Engine.Find(name); }
+
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            if (!activeInHierarchy) return;
+            bool received = false;
+            foreach (Component c in components.ToArray())
+                received |= c is MonoBehaviour && !c.destroyed && Engine.Call(c, methodName, value);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+    }
+
+    public class Component : Object
+    {
+        internal GameObject owner;
+
+        public GameObject gameObject { get { return owner; } }
+        public Transform transform { get { return owner.transform; } }
+        public override string name { get { return owner.name; } set { owner.name = value; } }
+        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+
+        public T GetComponent<T>() { return owner.GetComponent<T>(); }
+
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            owner.SendMessage(methodName, value, options);
+        }
+
+        /// <summary>What a person sees of this component (the host's show); null when nothing.</summary>
+        public virtual string Describe() { return null; }
+    }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform parentField;
+        internal readonly List<Transform> children = new List<Transform>();
+
+        public Transform parent { get { return parentField; } set { SetParent(value); } }
+        public Transform root { get { return parentField == null ? this : parentField.root; } }
+
+        public void SetParent(Transform newParent)
+        {
+            parentField?.children.Remove(this);
+            parentField = newParent;
+            newParent?.children.Add(this);
+        }
+
+        /// <summary>A relative path of child names; inactive children are found too.</summary>
+        public Transform Find(string path)
+        {
+            Transform t = this;
+            foreach (string part in path.Split('/'))
+            {
+                t = t.children.FirstOrDefault(c => !c.destroyed && c.name == part);
+                if (t == null) return null;
+            }
+            return t;
+        }
+
+        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+    }
+
+    public class Behaviour : Component
+    {
+        private bool enabledField = true;
+
+        public bool enabled
+        {
+            get { return enabledField; }
+            set
+            {
+                if (enabledField == value) return;
+                List<Behaviour> before = Engine.LiveBehaviours(owner);
+                enabledField = value;
+                Engine.ActivityChanged(before, Engine.LiveBehaviours(owner));
+            }
+        }
+
+        internal bool awoken, started;
+        internal bool IsLive { get { return enabledField && !destroyed && owner.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        public void Invoke(string methodName, float time) { Engine.timers.Add(new Engine.Timer(this, methodName, Time.time + time)); }
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+    }
+
+    public sealed class Coroutine
+    {
+        internal readonly MonoBehaviour owner;
+        internal readonly IEnumerator routine;
+        internal object waitFor;
+        internal int resumeFrame;
+        internal bool done;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; }
+    }
+
+    public class YieldInstruction { }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+}
