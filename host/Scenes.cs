@@ -8,6 +8,14 @@ public static partial class Scenes
     {
         Engine.AddScene("Loading", Loading);
         Engine.AddScene("MainMenu", MainMenu);
+        Engine.AddScene("MoreGame", MoreGame);
+        Engine.AddResource("EveryplayControllerPrefab", Prefab("EveryplayController", typeof(EveryplayController)));
+    }
+
+    /// <summary>The ad network's object, kept across scenes, made where a scene is started first.</summary>
+    private static void AdNetwork()
+    {
+        if (HeyzapManager.mInstance == null) Obj("HeyzapManager").AddComponent<HeyzapManager>();
     }
 
     public static GameObject Obj(string name, GameObject parent = null, bool active = true)
@@ -15,6 +23,14 @@ public static partial class Scenes
         GameObject go = new GameObject(name);
         if (parent != null) go.transform.parent = parent.transform;
         go.SetActive(active);
+        return go;
+    }
+
+    /// <summary>A template for Instantiate, made inactive before its components so none wakes.</summary>
+    public static GameObject Prefab(string name, params System.Type[] components)
+    {
+        GameObject go = Engine.Prefab(new GameObject(name));
+        foreach (System.Type type in components) go.AddComponent(type);
         return go;
     }
 
@@ -28,15 +44,46 @@ public static partial class Scenes
     private static void Loading()
     {
         Label("Loading", null, "Loading...").gameObject.AddComponent<LoadingToMainMenu>();
-        Obj("HeyzapManager").AddComponent<HeyzapManager>();
+        AdNetwork();
     }
 
     private static void MainMenu()
     {
+        AdNetwork();
         MainMenuDirector director = Obj("MainMenuDirector").AddComponent<MainMenuDirector>();
         director.MainMenuPanel = Obj("MainMenuPanel", null, false);
+        director.MainMenuPanel.AddComponent<IphoneXUIAdaptCenterNode>().scaleSizeX = 0.9f;
         RatingButton(director.MainMenuPanel, RatingPopButtonEvent.ButtonName.ShowAgreement, "Terms of use");
         RatingButton(director.MainMenuPanel, RatingPopButtonEvent.ButtonName.PrivacyData, "Privacy");
+        Label("NickNameInput", director.MainMenuPanel, "").gameObject.AddComponent<NickNameInputSynInMenu>();
+        Label("RoomNameInput", director.MainMenuPanel, "").gameObject.AddComponent<RoomNameInputSynInMenu>();
+        GameObject slider = Obj("SensitivitySlider", director.MainMenuPanel);
+        slider.AddComponent<UISlider>();
+        slider.AddComponent<SensitivitySliderInit>();
+
+        GameObject root = Obj("UIRoot");
+        GameObject topLeft = Obj("TopLeftNode", root);
+        topLeft.tag = "UITopLeftNode";
+        Label("FollowFacebook", topLeft, "Like us: +300 coins").gameObject.AddComponent<SNSReward>().buttonName = SNSReward.ButtonName.Facebook;
+        Label("FollowTwitter", topLeft, "Follow us: +300 coins").gameObject.AddComponent<SNSReward>().buttonName = SNSReward.ButtonName.Twitter;
+        GameObject bottomRight = Obj("BottomRightNode", root);
+        bottomRight.tag = "UIBottomRightNode";
+        director.kamcordShowBtn = Label("VideoButton", bottomRight, "Videos").gameObject;
+        UIButtonMessage videoMessage = director.kamcordShowBtn.AddComponent<UIButtonMessage>();
+        videoMessage.target = director.gameObject;
+        videoMessage.functionName = "EveryplayBtnPressed";
+        director.videoTipsImg = Label("VideoTip", director.kamcordShowBtn, "New video to share!").gameObject;
+        director.kamcordShowBtn.AddComponent<ButtonScaleFix>();
+
+        GameObject camera = Obj("Main Camera");
+        camera.AddComponent<CameraRotation>();
+        camera.AddComponent<AssetsUnloadAuto>();
+        GameObject sounds = Obj("MenuSounds");
+        sounds.AddComponent<AudioSource>();
+        sounds.AddComponent<MenuRandomSoundEffect>().mSoundEffects = new[] { new AudioClip("menu_sound_1"), new AudioClip("menu_sound_2"), new AudioClip("menu_sound_3") };
+        Obj("RamdonInterstisials").AddComponent<RamdonInterstisials>();
+        Obj("GameCenterProcess").AddComponent<GameCenterProcess>();
+        Obj("IphoneXUIAdapt").AddComponent<IphoneXUIAdapt>();
 
         director.RatingPopPanel = Obj("RatingPopPanel", null, false);
         Label("Title", director.RatingPopPanel, "Enjoying the game? Please rate it!");
@@ -83,5 +130,13 @@ public static partial class Scenes
     private static void RecommendButton(GameObject panel, RecommendPopButtonEvent.ButtonName name, string caption)
     {
         Label(name.ToString(), panel, caption).gameObject.AddComponent<RecommendPopButtonEvent>().buttonName = name;
+    }
+
+    private static void MoreGame()
+    {
+        Obj("UIMoreGameDirector").AddComponent<UIMoreGameDirector>();
+        GameObject panel = Obj("MoreGamePanel");
+        for (UIMoreGameBtnEvent.ButtonName name = UIMoreGameBtnEvent.ButtonName.MainMenu; name <= UIMoreGameBtnEvent.ButtonName.FB; name++)
+            Label(name.ToString(), panel, name.ToString()).gameObject.AddComponent<UIMoreGameBtnEvent>().buttonName = name;
     }
 }

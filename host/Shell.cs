@@ -1,4 +1,4 @@
-// The host's typed commands, one per line: click <path>, wait <seconds>, show, quit. What a person
+// The host's typed commands, one per line: click <path>, type <path> <text>, wait <seconds>, show, quit. What a person
 // would see is each active object's visible components; every change to it is printed.
 using System;
 using System.Collections.Generic;
@@ -21,10 +21,11 @@ public class Shell
         {
             case "": break;
             case "click": Click(arg); break;
+            case "type": Type(arg); break;
             case "wait": waitUntil = now + double.Parse(arg, CultureInfo.InvariantCulture); break;
             case "show": Console.WriteLine(string.Join(Environment.NewLine, Screen())); break;
             case "quit": quit = true; break;
-            default: Console.WriteLine("commands: click <path>, wait <seconds>, show, quit"); break;
+            default: Console.WriteLine("commands: click <path>, type <path> <text>, wait <seconds>, show, quit"); break;
         }
     }
 
@@ -36,6 +37,16 @@ public class Shell
         if (target == null) Console.WriteLine("nothing to click at " + path);
         else if (button != null && !button.isEnabled) Console.WriteLine(path + " is disabled");
         else target.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+    }
+
+    /// <summary>What typing into an input box does: the text goes into its label.</summary>
+    public static void Type(string pathAndText)
+    {
+        string[] words = pathAndText.Split(new[] { ' ' }, 2);
+        GameObject box = GameObject.Find(words[0]);
+        UILabel label = box == null ? null : box.GetComponent<UILabel>();
+        if (label == null) Console.WriteLine("no input box at " + words[0]);
+        else label.text = words.Length > 1 ? words[1] : "";
     }
 
     /// <summary>The active objects with something visible: "path: what it shows".</summary>

@@ -1,13 +1,6 @@
 using UnityEngine;
 
-public class GameCenterProcess : MonoBehaviour {
-    int count = 0;
-
-	// Awake方法内不能调用[GameCenterBinding authenticateLocalPlayer];
-	private void OnAwake()
-	{
-
-	}
+public partial class GameCenterProcess : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		GameCenterBinding.authenticateLocalPlayer();

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class GameCenterProcess : MonoBehaviour {
+public partial class GameCenterProcess : MonoBehaviour {
 
 	private int count ; 
 	

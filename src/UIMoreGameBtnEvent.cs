@@ -20,6 +20,8 @@ public class UIMoreGameBtnEvent : MonoBehaviour
         DownloadCNRFPS2,
         DownloadCNRJB2,
         DownloadPocketMine,
+        TW,
+        FB,
     }
 
     public UIMoreGameBtnEvent.ButtonName buttonName;
@@ -68,6 +70,12 @@ public class UIMoreGameBtnEvent : MonoBehaviour
                 break;
             case UIMoreGameBtnEvent.ButtonName.DownloadPocketMine:
                 UIMoreGameDirector.mInstance.DownloadPocketMineBtnPressed();
+                break;
+            case UIMoreGameBtnEvent.ButtonName.TW:
+                UIMoreGameDirector.mInstance.TWLINK();
+                break;
+            case UIMoreGameBtnEvent.ButtonName.FB:
+                UIMoreGameDirector.mInstance.FBLINK();
                 break;
             default:
                 break;

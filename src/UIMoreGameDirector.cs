@@ -5,7 +5,7 @@
  */
 using UnityEngine;
 
-public class UIMoreGameDirector : MonoBehaviour
+public partial class UIMoreGameDirector : MonoBehaviour
 {
     public static UIMoreGameDirector mInstance;
 

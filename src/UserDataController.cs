@@ -1,7 +1,7 @@
 /*
  * The user's stored flags and settings, kept in PlayerPrefs: first use and old user, the ads flag,
  * the accepted privacy version and its toggle, the login count (one login counted per start), the
- * rating and the recommended download.
+ * rating and the recommended download, the nickname and room name, and the victories.
  */
 using UnityEngine;
 
@@ -38,6 +38,14 @@ public class UserDataController
     public static void SetOldUser(bool isOldUser)
     {
         PlayerPrefs.SetInt("OldUser", isOldUser ? 1 : 0);
+    }
+
+    /// <summary>
+    /// True (ads on) until ads are removed.
+    /// </summary>
+    public static bool GetAdMob()
+    {
+        return PlayerPrefs.GetInt("AdMob", 1) == 1;
     }
 
     public static void SetAdMob(bool isAdMobOn)
@@ -87,5 +95,27 @@ public class UserDataController
     public static void VerifyDownloadRecommend()
     {
         PlayerPrefs.SetInt("DownloadRecommend", 1);
+    }
+
+    //======================================================
+
+    public static string GetMyNickName()
+    {
+        return PlayerPrefs.GetString("LocalMultiplayerNickName", "New Player");
+    }
+
+    public static string GetMyRoomName()
+    {
+        return PlayerPrefs.GetString("MyRoomName", string.Empty);
+    }
+
+    public static void SetMyRoomName(string roomName)
+    {
+        PlayerPrefs.SetString("MyRoomName", roomName);
+    }
+
+    public static int GetVictoryRoundNum()
+    {
+        return PlayerPrefs.GetInt("VictoryRoundNum", 0);
     }
 }

@@ -29,3 +29,22 @@ public class UIImageButton : MonoBehaviour
 
     public override string Describe() { return isEnabled ? "(button)" : "(button, disabled)"; }
 }
+
+public class UISlider : MonoBehaviour
+{
+    public float sliderValue;
+
+    public override string Describe() { return "slider " + sliderValue.ToString("F2"); }
+}
+
+/// <summary>Sends functionName to the target when tapped.</summary>
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+
+    private void OnClick()
+    {
+        if (enabled) target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+    }
+}

@@ -30,6 +30,8 @@ namespace UnityEngine
         private static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
+        internal static readonly List<Object> assets = new List<Object>();
         private static List<Behaviour> built;
         private static string pendingLevel;
 
@@ -44,6 +46,23 @@ namespace UnityEngine
 
         public static void AddScene(string name, Action build) { scenes[name] = build; }
 
+        /// <summary>An asset that Resources.Load finds by name; a game object becomes a kept prefab.</summary>
+        public static void AddResource(string name, Object asset)
+        {
+            if (asset is GameObject go) Prefab(go).keepOnLoad = true;
+            resources[name] = asset;
+        }
+
+        internal static Object Resource(string name) { return resources.TryGetValue(name, out Object asset) ? asset : null; }
+
+        /// <summary>A template for Instantiate: inactive, so it takes no messages; its copies are active.</summary>
+        public static GameObject Prefab(GameObject go)
+        {
+            go.SetActive(false);
+            go.prefab = true;
+            return go;
+        }
+
         /// <summary>Every live object, in creation order.</summary>
         public static IEnumerable<GameObject> Objects { get { return objects.Where(o => !o.destroyed); } }
 
@@ -56,6 +75,8 @@ namespace UnityEngine
                 go.components.ForEach(c => c.destroyed = true);
             }
             objects.Clear();
+            assets.Clear();
+            resources.Clear();
             behaviours.Clear();
             timers.Clear();
             coroutines.Clear();
@@ -124,6 +145,66 @@ namespace UnityEngine
                 if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
             return null;
+        }
+
+        /// <summary>
+        /// Copies a game object's hierarchy with its components' fields, re-pointing references inside
+        /// the hierarchy at the copies; Awake runs on the copies once all are made.
+        /// </summary>
+        internal static Object Clone(Object original)
+        {
+            GameObject source = original as GameObject ?? ((Component)original).gameObject;
+            Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
+            List<Behaviour> outer = built;
+            built = new List<Behaviour>();
+            GameObject copy = Copy(source, null, copies);
+            copy.name = source.name + "(Clone)";
+            if (source.prefab) copy.activeSelfField = true;
+            foreach (KeyValuePair<Object, Object> pair in copies)
+                if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, copies);
+            List<Behaviour> awake = built;
+            built = outer;
+            foreach (Behaviour b in awake) Added(b);
+            return copies[original];
+        }
+
+        private static GameObject Copy(GameObject source, Transform parent, Dictionary<Object, Object> copies)
+        {
+            GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer };
+            go.activeSelfField = source.activeSelfField;
+            go.transform.SetParent(parent);
+            go.transform.localPosition = source.transform.localPosition;
+            go.transform.localRotation = source.transform.localRotation;
+            go.transform.localScale = source.transform.localScale;
+            copies[source] = go;
+            copies[source.transform] = go.transform;
+            foreach (Component c in source.components.Where(c => !(c is Transform)))
+            {
+                Component made = Attach(go, Create(c.GetType()));
+                copies[c] = made;
+                if (made is Behaviour b) built.Add(b);
+            }
+            foreach (Transform child in source.transform.children.ToList()) Copy(child.gameObject, go.transform, copies);
+            return go;
+        }
+
+        private static void CopyFields(Component from, Component to, Dictionary<Object, Object> copies)
+        {
+            if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
+            for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    object value = f.GetValue(from);
+                    if (value is Object o && copies.TryGetValue(o, out Object mapped)) value = mapped;
+                    else if (value is Object[] array && array.Any(e => e != null && copies.ContainsKey(e)))
+                    {
+                        Array remapped = (Array)array.Clone();
+                        for (int i = 0; i < array.Length; i++)
+                            if (array[i] != null && copies.TryGetValue(array[i], out Object e)) remapped.SetValue(e, i);
+                        value = remapped;
+                    }
+                    f.SetValue(to, value);
+                }
         }
 
         internal static Component Create(Type type)

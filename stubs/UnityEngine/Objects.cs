@@ -15,6 +15,12 @@ namespace UnityEngine
         internal bool destroyed;
         private string objectName;
 
+        /// <summary>Assets (clips, materials, textures) are listed for Resources.FindObjectsOfTypeAll.</summary>
+        public Object()
+        {
+            if (!(this is GameObject) && !(this is Component)) Engine.assets.Add(this);
+        }
+
         public virtual string name { get { return objectName; } set { objectName = value; } }
 
         public static bool operator ==(Object a, Object b)
@@ -37,6 +43,10 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
 
+        public static Object Instantiate(Object original) { return Engine.Clone(original); }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
+
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -47,7 +57,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelfField = true, keepOnLoad;
+        internal bool activeSelfField = true, keepOnLoad, prefab;
 
         public GameObject() : this("New Game Object") { }
 
@@ -57,6 +67,13 @@ namespace UnityEngine
             Engine.Attach(this, new Transform());
             Engine.objects.Add(this);
         }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (Type type in components) AddComponent(type);
+        }
+
+        public GameObject gameObject { get { return this; } }
 
         public Transform transform { get { return (Transform)components[0]; } }
         public string tag { get; set; } = "Untagged";
@@ -86,6 +103,11 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
         public static GameObject Find(string name) { return Engine.Find(name); }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return Engine.Objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray();
+        }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -123,7 +145,41 @@ namespace UnityEngine
         internal Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
 
+        public Vector3 localPosition = Vector3.zero, localScale = Vector3.one;
+        public Quaternion localRotation = Quaternion.identity;
+
         public Transform parent { get { return parentField; } set { SetParent(value); } }
+
+        public Vector3 position
+        {
+            get { return parentField == null ? localPosition : parentField.position + parentField.rotation * Vector3.Scale(parentField.localScale, localPosition); }
+            set
+            {
+                if (parentField == null) { localPosition = value; return; }
+                Vector3 local = Quaternion.Inverse(parentField.rotation) * (value - parentField.position);
+                Vector3 s = parentField.localScale;
+                localPosition = new Vector3(local.x / s.x, local.y / s.y, local.z / s.z);
+            }
+        }
+
+        public Quaternion rotation
+        {
+            get { return parentField == null ? localRotation : parentField.rotation * localRotation; }
+            set { localRotation = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
+        }
+
+        public Vector3 eulerAngles
+        {
+            get { return rotation.eulerAngles; }
+            set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
+        {
+            Quaternion turn = Quaternion.Euler(xAngle, yAngle, zAngle);
+            if (relativeTo == Space.Self) localRotation = localRotation * turn;
+            else rotation = turn * rotation;
+        }
         public Transform root { get { return parentField == null ? this : parentField.root; } }
 
         public void SetParent(Transform newParent)

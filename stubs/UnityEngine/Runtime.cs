@@ -3,7 +3,9 @@
 // (a real HTTP GET whose scheme and host the setting WWW_HOST replaces).
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text.Json;
 using System.Threading.Tasks;
@@ -47,6 +49,8 @@ namespace UnityEngine
 
         public static void SetInt(string key, int value) { Set(key, value.ToString()); }
 
+        public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out string v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
+
         public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out string v) ? v : defaultValue; }
 
         public static void SetString(string key, string value) { Set(key, value); }
@@ -88,8 +92,19 @@ namespace UnityEngine
         public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
     }
 
+    public static class Screen
+    {
+        public static int width = 1136, height = 640;
+    }
+
     public static class Resources
     {
+        public static Object Load(string path) { return Engine.Resource(path); }
+
+        public static Object[] FindObjectsOfTypeAll(Type type) { return Engine.assets.Where(type.IsInstanceOfType).ToArray(); }
+
+        public static void UnloadAsset(Object assetToUnload) { }
+
         public static void UnloadUnusedAssets() { }
     }
 
