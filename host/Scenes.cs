@@ -9,6 +9,7 @@ public static partial class Scenes
         Engine.AddScene("Loading", Loading);
         Engine.AddScene("MainMenu", MainMenu);
         Engine.AddScene("MoreGame", MoreGame);
+        Engine.AddScene("Store", Store);
         Engine.AddResource("EveryplayControllerPrefab", Prefab("EveryplayController", typeof(EveryplayController)));
     }
 
@@ -53,8 +54,8 @@ public static partial class Scenes
         MainMenuDirector director = Obj("MainMenuDirector").AddComponent<MainMenuDirector>();
         director.MainMenuPanel = Obj("MainMenuPanel", null, false);
         director.MainMenuPanel.AddComponent<IphoneXUIAdaptCenterNode>().scaleSizeX = 0.9f;
-        RatingButton(director.MainMenuPanel, RatingPopButtonEvent.ButtonName.ShowAgreement, "Terms of use");
-        RatingButton(director.MainMenuPanel, RatingPopButtonEvent.ButtonName.PrivacyData, "Privacy");
+        Button<RatingPopButtonEvent>(director.MainMenuPanel, RatingPopButtonEvent.ButtonName.ShowAgreement, "Terms of use");
+        Button<RatingPopButtonEvent>(director.MainMenuPanel, RatingPopButtonEvent.ButtonName.PrivacyData, "Privacy");
         Label("NickNameInput", director.MainMenuPanel, "").gameObject.AddComponent<NickNameInputSynInMenu>();
         Label("RoomNameInput", director.MainMenuPanel, "").gameObject.AddComponent<RoomNameInputSynInMenu>();
         GameObject slider = Obj("SensitivitySlider", director.MainMenuPanel);
@@ -64,8 +65,8 @@ public static partial class Scenes
         GameObject root = Obj("UIRoot");
         GameObject topLeft = Obj("TopLeftNode", root);
         topLeft.tag = "UITopLeftNode";
-        Label("FollowFacebook", topLeft, "Like us: +300 coins").gameObject.AddComponent<SNSReward>().buttonName = SNSReward.ButtonName.Facebook;
-        Label("FollowTwitter", topLeft, "Follow us: +300 coins").gameObject.AddComponent<SNSReward>().buttonName = SNSReward.ButtonName.Twitter;
+        Button<SNSReward>(topLeft, SNSReward.ButtonName.Facebook, "Like us: +300 coins").name = "FollowFacebook";
+        Button<SNSReward>(topLeft, SNSReward.ButtonName.Twitter, "Follow us: +300 coins").name = "FollowTwitter";
         GameObject bottomRight = Obj("BottomRightNode", root);
         bottomRight.tag = "UIBottomRightNode";
         director.kamcordShowBtn = Label("VideoButton", bottomRight, "Videos").gameObject;
@@ -84,17 +85,18 @@ public static partial class Scenes
         Obj("RamdonInterstisials").AddComponent<RamdonInterstisials>();
         Obj("GameCenterProcess").AddComponent<GameCenterProcess>();
         Obj("IphoneXUIAdapt").AddComponent<IphoneXUIAdapt>();
+        Obj("AdMobAdsController").AddComponent<AdMobAdsController>();
 
         director.RatingPopPanel = Obj("RatingPopPanel", null, false);
         Label("Title", director.RatingPopPanel, "Enjoying the game? Please rate it!");
-        RatingButton(director.RatingPopPanel, RatingPopButtonEvent.ButtonName.RatingNow, "Rate now");
-        RatingButton(director.RatingPopPanel, RatingPopButtonEvent.ButtonName.RemindLater, "Remind me later");
-        RatingButton(director.RatingPopPanel, RatingPopButtonEvent.ButtonName.NeverRemind, "No, thanks");
+        Button<RatingPopButtonEvent>(director.RatingPopPanel, RatingPopButtonEvent.ButtonName.RatingNow, "Rate now");
+        Button<RatingPopButtonEvent>(director.RatingPopPanel, RatingPopButtonEvent.ButtonName.RemindLater, "Remind me later");
+        Button<RatingPopButtonEvent>(director.RatingPopPanel, RatingPopButtonEvent.ButtonName.NeverRemind, "No, thanks");
 
         director.RecommendPopPanel = Obj("RecommendPopPanel");
         Label("Title", director.RecommendPopPanel, "Try our other game!");
-        RecommendButton(director.RecommendPopPanel, RecommendPopButtonEvent.ButtonName.Download, "Download");
-        RecommendButton(director.RecommendPopPanel, RecommendPopButtonEvent.ButtonName.Close, "Close");
+        Button<RecommendPopButtonEvent>(director.RecommendPopPanel, RecommendPopButtonEvent.ButtonName.Download, "Download");
+        Button<RecommendPopButtonEvent>(director.RecommendPopPanel, RecommendPopButtonEvent.ButtonName.Close, "Close");
 
         director.TermsPopPanel = Obj("TermsPopPanel", null, false);
         Label("Title", director.TermsPopPanel, "Terms of use and privacy policy");
@@ -102,34 +104,29 @@ public static partial class Scenes
         director.acceptCheckbox = agree.AddComponent<UICheckbox>();
         agree.AddComponent<UILabel>().text = "I have read and agree";
         agree.AddComponent<RatingPopButtonEvent>().buttonName = RatingPopButtonEvent.ButtonName.AgreeCheckbox;
-        director.acceptBtn = RatingButton(director.TermsPopPanel, RatingPopButtonEvent.ButtonName.AcceptTerms, null).AddComponent<UIImageButton>();
+        director.acceptBtn = Button<RatingPopButtonEvent>(director.TermsPopPanel, RatingPopButtonEvent.ButtonName.AcceptTerms, null).AddComponent<UIImageButton>();
         director.AcceptLabel = Label("Label", director.acceptBtn.gameObject, "Accept").gameObject;
-        RatingButton(director.TermsPopPanel, RatingPopButtonEvent.ButtonName.OpenPrivacyPolicy, "Privacy policy");
-        RatingButton(director.TermsPopPanel, RatingPopButtonEvent.ButtonName.OpenTermsOfUse, "Terms of use");
+        Button<RatingPopButtonEvent>(director.TermsPopPanel, RatingPopButtonEvent.ButtonName.OpenPrivacyPolicy, "Privacy policy");
+        Button<RatingPopButtonEvent>(director.TermsPopPanel, RatingPopButtonEvent.ButtonName.OpenTermsOfUse, "Terms of use");
 
         director.privacyDataPanel = Obj("PrivacyDataPanel", null, false);
-        RatingButton(director.privacyDataPanel, RatingPopButtonEvent.ButtonName.CheckUnityData, "Analytics data");
-        RatingButton(director.privacyDataPanel, RatingPopButtonEvent.ButtonName.CheckGameData, "Game data");
-        RatingButton(director.privacyDataPanel, RatingPopButtonEvent.ButtonName.ClosePrivacyData, "Close");
+        Button<RatingPopButtonEvent>(director.privacyDataPanel, RatingPopButtonEvent.ButtonName.CheckUnityData, "Analytics data");
+        Button<RatingPopButtonEvent>(director.privacyDataPanel, RatingPopButtonEvent.ButtonName.CheckGameData, "Game data");
+        Button<RatingPopButtonEvent>(director.privacyDataPanel, RatingPopButtonEvent.ButtonName.ClosePrivacyData, "Close");
 
         director.gameDataPanel = Obj("GameDataPanel", null, false);
         Label("Title", director.gameDataPanel, "The game keeps your settings, coins and progress on this device.");
-        RatingButton(director.gameDataPanel, RatingPopButtonEvent.ButtonName.DeleteGameData, "Delete game data");
-        RatingButton(director.gameDataPanel, RatingPopButtonEvent.ButtonName.CloseCheckGameData, "Close");
+        Button<RatingPopButtonEvent>(director.gameDataPanel, RatingPopButtonEvent.ButtonName.DeleteGameData, "Delete game data");
+        Button<RatingPopButtonEvent>(director.gameDataPanel, RatingPopButtonEvent.ButtonName.CloseCheckGameData, "Close");
     }
 
-    /// <summary>A button object named after its ButtonName, with its caption (none: no label).</summary>
-    private static GameObject RatingButton(GameObject panel, RatingPopButtonEvent.ButtonName name, string caption)
+    /// <summary>A button named after its ButtonName, with its caption (none: no label), set as the inspector sets it.</summary>
+    public static GameObject Button<T>(GameObject panel, System.Enum name, string caption) where T : MonoBehaviour
     {
         GameObject button = Obj(name.ToString(), panel);
         if (caption != null) button.AddComponent<UILabel>().text = caption;
-        button.AddComponent<RatingPopButtonEvent>().buttonName = name;
+        typeof(T).GetField("buttonName").SetValue(button.AddComponent<T>(), name);
         return button;
-    }
-
-    private static void RecommendButton(GameObject panel, RecommendPopButtonEvent.ButtonName name, string caption)
-    {
-        Label(name.ToString(), panel, caption).gameObject.AddComponent<RecommendPopButtonEvent>().buttonName = name;
     }
 
     private static void MoreGame()
@@ -137,6 +134,6 @@ public static partial class Scenes
         Obj("UIMoreGameDirector").AddComponent<UIMoreGameDirector>();
         GameObject panel = Obj("MoreGamePanel");
         for (UIMoreGameBtnEvent.ButtonName name = UIMoreGameBtnEvent.ButtonName.MainMenu; name <= UIMoreGameBtnEvent.ButtonName.FB; name++)
-            Label(name.ToString(), panel, name.ToString()).gameObject.AddComponent<UIMoreGameBtnEvent>().buttonName = name;
+            Button<UIMoreGameBtnEvent>(panel, name, name.ToString());
     }
 }

@@ -1,4 +1,4 @@
-// The host's typed commands, one per line: click <path>, type <path> <text>, wait <seconds>, show, quit. What a person
+// The host's typed commands, one per line: click <path>, type <path> <text>, drag <pixels>, wait <seconds>, show, quit. What a person
 // would see is each active object's visible components; every change to it is printed.
 using System;
 using System.Collections.Generic;
@@ -22,10 +22,11 @@ public class Shell
             case "": break;
             case "click": Click(arg); break;
             case "type": Type(arg); break;
+            case "drag": Drag(float.Parse(arg, CultureInfo.InvariantCulture)); break;
             case "wait": waitUntil = now + double.Parse(arg, CultureInfo.InvariantCulture); break;
             case "show": Console.WriteLine(string.Join(Environment.NewLine, Screen())); break;
             case "quit": quit = true; break;
-            default: Console.WriteLine("commands: click <path>, type <path> <text>, wait <seconds>, show, quit"); break;
+            default: Console.WriteLine("commands: click <path>, type <path> <text>, drag <pixels>, wait <seconds>, show, quit"); break;
         }
     }
 
@@ -47,6 +48,13 @@ public class Shell
         UILabel label = box == null ? null : box.GetComponent<UILabel>();
         if (label == null) Console.WriteLine("no input box at " + words[0]);
         else label.text = words.Length > 1 ? words[1] : "";
+    }
+
+    /// <summary>A finger dragged across the middle of the screen, by pixels to the right (negative: left).</summary>
+    public static void Drag(float pixels)
+    {
+        Vector2 from = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+        FingerGestures.Drag(from, new Vector2(from.x + pixels, from.y));
     }
 
     /// <summary>The active objects with something visible: "path: what it shows".</summary>

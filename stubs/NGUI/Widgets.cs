@@ -1,12 +1,41 @@
 // Stand-in for the NGUI interface library: the widgets the scripts touch, keeping their state
-// (text, checked, enabled) and describing it for the host's show.
+// (text, sprite, texture, colour, alpha, checked, enabled) and describing it for the host's show.
 using UnityEngine;
 
-public class UILabel : MonoBehaviour
+public class UIWidget : MonoBehaviour
+{
+    public float alpha = 1f;
+    public Color color = Color.white;
+
+    public override string Describe()
+    {
+        string seen = See();
+        if (alpha <= 0f || seen == null) return null;
+        return color == Color.white ? seen : seen + " " + color;
+    }
+
+    protected virtual string See() { return null; }
+}
+
+public class UILabel : UIWidget
 {
     public string text = "";
 
-    public override string Describe() { return "\"" + text + "\""; }
+    protected override string See() { return "\"" + text + "\""; }
+}
+
+public class UISprite : UIWidget
+{
+    public string spriteName = "";
+
+    protected override string See() { return "sprite " + spriteName; }
+}
+
+public class UITexture : UIWidget
+{
+    public Texture mainTexture;
+
+    protected override string See() { return "texture " + (mainTexture == null ? "none" : mainTexture.name); }
 }
 
 public class UICheckbox : MonoBehaviour
@@ -26,6 +55,7 @@ public class UIImageButton : MonoBehaviour
 {
     /// <summary>A disabled button takes no taps (its collider is off).</summary>
     public bool isEnabled = true;
+    public string normalSprite = "";
 
     public override string Describe() { return isEnabled ? "(button)" : "(button, disabled)"; }
 }
@@ -47,4 +77,41 @@ public class UIButtonMessage : MonoBehaviour
     {
         if (enabled) target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
     }
+}
+
+public class UITweener : MonoBehaviour
+{
+    public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
+
+    public Method method;
+    protected float duration, elapsed;
+
+    private void Update()
+    {
+        elapsed += Time.deltaTime;
+        float t = duration <= 0f ? 1f : Mathf.Clamp01(elapsed / duration);
+        Sample(method == Method.EaseOut ? 1f - (1f - t) * (1f - t) : t);
+        if (t >= 1f) enabled = false;
+    }
+
+    protected virtual void Sample(float factor) { }
+}
+
+/// <summary>Moves the object's local position to a target over a duration.</summary>
+public class TweenPosition : UITweener
+{
+    private Vector3 from, to;
+
+    public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
+    {
+        TweenPosition tween = go.GetComponent<TweenPosition>() ?? go.AddComponent<TweenPosition>();
+        tween.from = go.transform.localPosition;
+        tween.to = pos;
+        tween.duration = duration;
+        tween.elapsed = 0f;
+        tween.enabled = true;
+        return tween;
+    }
+
+    protected override void Sample(float factor) { transform.localPosition = from + (to - from) * factor; }
 }

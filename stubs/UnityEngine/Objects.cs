@@ -102,6 +102,16 @@ namespace UnityEngine
 
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
+        /// <summary>This object's, else the first in its children, depth first; active objects only.</summary>
+        public T GetComponentInChildren<T>()
+        {
+            if (!activeInHierarchy) return default(T);
+            T found = GetComponent<T>();
+            foreach (Transform child in transform.children)
+                if (found == null) found = child.gameObject.GetComponentInChildren<T>();
+            return found;
+        }
+
         public static GameObject Find(string name) { return Engine.Find(name); }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
@@ -130,6 +140,8 @@ namespace UnityEngine
         public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
+
+        public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
