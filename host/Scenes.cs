@@ -10,6 +10,9 @@ public static partial class Scenes
         Engine.AddScene("MainMenu", MainMenu);
         Engine.AddScene("MoreGame", MoreGame);
         Engine.AddScene("Store", Store);
+        Engine.AddScene("MultiplayerSelect", MultiplayerSelect);
+        foreach (string scene in new[] { "CRScene1", "CRScene1_1", "CRScene2_1", "FreeRun3", "FreeRun4" })
+            Engine.AddScene(scene, Empty);
         Engine.AddResource("EveryplayControllerPrefab", Prefab("EveryplayController", typeof(EveryplayController)));
     }
 

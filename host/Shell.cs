@@ -61,12 +61,18 @@ public class Shell
     public static List<string> Screen()
     {
         List<string> lines = new List<string>();
-        foreach (GameObject go in Engine.Objects.Where(o => o.activeInHierarchy))
+        foreach (GameObject go in Engine.Objects.Where(o => o.activeInHierarchy && !InHiddenPanel(o.transform)))
         {
             string seen = string.Join(" ", go.GetComponents<Component>().Where(c => !(c is Behaviour b) || b.enabled).Select(c => c.Describe()).Where(d => d != null));
             if (seen.Length > 0) lines.Add(Path(go.transform) + ": " + seen);
         }
         return lines;
+    }
+
+    private static bool InHiddenPanel(Transform t)
+    {
+        UIPanel panel = t.GetComponent<UIPanel>();
+        return (panel != null && !panel.enabled) || (t.parent != null && InHiddenPanel(t.parent));
     }
 
     private static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }

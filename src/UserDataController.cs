@@ -1,12 +1,21 @@
 /*
  * The user's stored flags and settings, kept in PlayerPrefs: first use and old user, the ads flag,
  * the accepted privacy version and its toggle, the login count (one login counted per start), the
- * rating and the recommended download, the nickname and room name, and the victories.
+ * rating and the recommended download, the nickname, the room settings (name, round time in
+ * minutes, 15 to 60, and player limit, 3 to 16), the victories, the loading tips and the version.
  */
 using UnityEngine;
 
 public class UserDataController
 {
+    private static readonly string[] tips = {
+        "Tip: robbers win when the last cop falls.",
+        "Tip: cops win when the round time runs out.",
+        "Tip: eat food before hunger drains your health.",
+        "Tip: a sprint potion lets you outrun anyone for a while.",
+        "Tip: open prop boxes for weapons and ladders.",
+    };
+
     /// <summary>
     /// The first use of the class in a run counts one login.
     /// </summary>
@@ -112,6 +121,36 @@ public class UserDataController
     public static void SetMyRoomName(string roomName)
     {
         PlayerPrefs.SetString("MyRoomName", roomName);
+    }
+
+    public static int GetRoundTimeSetting()
+    {
+        return PlayerPrefs.GetInt("RoundTimeSetting", 15);
+    }
+
+    public static void SetRoundTimeSetting(int minutes)
+    {
+        PlayerPrefs.SetInt("RoundTimeSetting", minutes);
+    }
+
+    public static int GetMyRoomWWMaxPlayers()
+    {
+        return PlayerPrefs.GetInt("MyRoomWWMaxPlayers", 16);
+    }
+
+    public static void SetMyRoomWWMaxPlayers(int maxPlayers)
+    {
+        PlayerPrefs.SetInt("MyRoomWWMaxPlayers", maxPlayers);
+    }
+
+    public static string GetRandomTips()
+    {
+        return tips[Random.Range(0, tips.Length)];
+    }
+
+    public static string GetStrVersion()
+    {
+        return "1.0";
     }
 
     public static int GetVictoryRoundNum()

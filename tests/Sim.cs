@@ -19,6 +19,7 @@ public static class Sim
     /// <summary>A fresh engine at the scene; prefs from the file (null: empty); no www unless served.</summary>
     public static void Start(string scene, string prefsFile = null, int seed = 1)
     {
+        PhotonNetwork.Disconnect();
         Engine.Reset();
         Engine.ThrowExceptions = true;
         PlayerPrefs.Clear(prefsFile);

@@ -15,6 +15,8 @@ public class UIWidget : MonoBehaviour
     }
 
     protected virtual string See() { return null; }
+
+    public void MarkAsChanged() { }
 }
 
 public class UILabel : UIWidget
@@ -84,7 +86,15 @@ public class UITweener : MonoBehaviour
     public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
 
     public Method method;
-    protected float duration, elapsed;
+    public float duration = 0.5f;
+    protected float elapsed;
+
+    /// <summary>Rewinds to the start and plays again.</summary>
+    public void Reset()
+    {
+        elapsed = 0f;
+        enabled = true;
+    }
 
     private void Update()
     {
@@ -114,4 +124,34 @@ public class TweenPosition : UITweener
     }
 
     protected override void Sample(float factor) { transform.localPosition = from + (to - from) * factor; }
+}
+
+/// <summary>Fades the widget on the same object in, from transparent to opaque.</summary>
+public class TweenAlpha : UITweener
+{
+    protected override void Sample(float factor)
+    {
+        UIWidget widget = GetComponent<UIWidget>();
+        if (widget != null) widget.alpha = factor;
+    }
+}
+
+/// <summary>Draws its widgets only while enabled (the host's show leaves out a disabled panel's).</summary>
+public class UIPanel : MonoBehaviour
+{
+}
+
+public class UIButton : MonoBehaviour
+{
+}
+
+/// <summary>The camera a scrolled list is seen through.</summary>
+public class UIDraggableCamera : MonoBehaviour
+{
+}
+
+/// <summary>Drags the list's camera when the object is dragged.</summary>
+public class UIDragCamera : MonoBehaviour
+{
+    public UIDraggableCamera draggableCamera;
 }

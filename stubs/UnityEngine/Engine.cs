@@ -29,11 +29,14 @@ namespace UnityEngine
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
-        private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         internal static readonly List<Object> assets = new List<Object>();
         private static List<Behaviour> built;
         private static string pendingLevel;
+
+        /// <summary>Network stand-ins deliver what arrived, at the start of each frame.</summary>
+        internal static event Action BeforeUpdate;
 
         /// <summary>Tests set this: a script's exception then fails the test instead of being logged.</summary>
         public static bool ThrowExceptions;
@@ -117,6 +120,7 @@ namespace UnityEngine
             Time.deltaTime = deltaTime;
             Time.time += deltaTime;
             Time.frameCount++;
+            BeforeUpdate?.Invoke();
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.IsLive && !b.started) { b.started = true; Call(b, "Start", null); }
             foreach (Behaviour b in behaviours.ToArray())
@@ -296,6 +300,15 @@ namespace UnityEngine
             return co;
         }
 
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            foreach (Coroutine co in coroutines.Where(c => c.owner == owner).ToList())
+            {
+                co.done = true;
+                coroutines.Remove(co);
+            }
+        }
+
         private static void Resume(Coroutine co)
         {
             bool more;
@@ -324,6 +337,7 @@ namespace UnityEngine
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
+                if (co.done) continue;
                 if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) { co.done = true; coroutines.Remove(co); continue; }
                 if (Waiting(co)) continue;
                 Resume(co);
@@ -343,11 +357,22 @@ namespace UnityEngine
         /// <summary>Calls a message by name, at any access level; false when the component has no such method.</summary>
         internal static bool Call(Component c, string name, object arg)
         {
-            MethodInfo m = FindMethod(c.GetType(), name);
-            if (m == null) return false;
+            MethodInfo m = FindMethod(c.GetType(), name, -1);
+            return m != null && Invoke(c, m, m.GetParameters().Length == 0 ? null : new[] { arg });
+        }
+
+        /// <summary>Calls the method of that name taking these arguments (an RPC); false when there is none.</summary>
+        internal static bool CallWith(Component c, string name, object[] args)
+        {
+            MethodInfo m = FindMethod(c.GetType(), name, args.Length);
+            return m != null && Invoke(c, m, args);
+        }
+
+        private static bool Invoke(Component c, MethodInfo m, object[] args)
+        {
             try
             {
-                object result = m.Invoke(c, m.GetParameters().Length == 0 ? null : new[] { arg });
+                object result = m.Invoke(c, args);
                 if (result is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
             }
             catch (TargetInvocationException e) when (!ThrowExceptions) { Debug.LogException(e.InnerException); }
@@ -355,13 +380,14 @@ namespace UnityEngine
             return true;
         }
 
-        private static MethodInfo FindMethod(Type type, string name)
+        /// <summary>The method of that name with that many parameters (-1: none or one).</summary>
+        private static MethodInfo FindMethod(Type type, string name, int count)
         {
-            if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
+            if (methods.TryGetValue((type, name, count), out MethodInfo found)) return found;
             for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
-            return methods[(type, name)] = found;
+                    .FirstOrDefault(m => m.Name == name && (count < 0 ? m.GetParameters().Length <= 1 : m.GetParameters().Length == count));
+            return methods[(type, name, count)] = found;
         }
     }
 }

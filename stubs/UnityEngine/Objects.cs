@@ -218,22 +218,23 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        private bool enabledField = true;
+        /// <summary>False by default, so a component made without its constructor is enabled too.</summary>
+        private bool disabled;
 
         public bool enabled
         {
-            get { return enabledField; }
+            get { return !disabled; }
             set
             {
-                if (enabledField == value) return;
+                if (disabled != value) return;
                 List<Behaviour> before = Engine.LiveBehaviours(owner);
-                enabledField = value;
+                disabled = !value;
                 Engine.ActivityChanged(before, Engine.LiveBehaviours(owner));
             }
         }
 
         internal bool awoken, started;
-        internal bool IsLive { get { return enabledField && !destroyed && owner.activeInHierarchy; } }
+        internal bool IsLive { get { return !disabled && !destroyed && owner.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
@@ -241,6 +242,8 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { Engine.timers.Add(new Engine.Timer(this, methodName, Time.time + time)); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+
+        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
     }
 
     public sealed class Coroutine
