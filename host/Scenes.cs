@@ -11,7 +11,10 @@ public static partial class Scenes
         Engine.AddScene("MoreGame", MoreGame);
         Engine.AddScene("Store", Store);
         Engine.AddScene("MultiplayerSelect", MultiplayerSelect);
-        foreach (string scene in new[] { "CRScene1", "CRScene1_1", "CRScene2_1", "FreeRun3", "FreeRun4" })
+        Engine.AddScene("CRScene1", () => Match(CRMultiMode.LocalMultiPlayer));
+        Engine.AddScene("CRScene1_1", () => Match(CRMultiMode.PhotonCloudOnline));
+        Engine.AddScene("CRScene2_1", () => Match(CRMultiMode.PhotonCloudOnline));
+        foreach (string scene in new[] { "FreeRun3", "FreeRun4" })
             Engine.AddScene(scene, Empty);
         Engine.AddResource("EveryplayControllerPrefab", Prefab("EveryplayController", typeof(EveryplayController)));
     }

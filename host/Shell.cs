@@ -1,4 +1,5 @@
-// The host's typed commands, one per line: click <path>, type <path> <text>, drag <pixels>, wait <seconds>, show, quit. What a person
+// The host's typed commands, one per line: click <path>, type <path> <text>, drag <pixels>,
+// key <axis> <value>, send <object> <method> [arg], wait <seconds>, show, quit. What a person
 // would see is each active object's visible components; every change to it is printed.
 using System;
 using System.Collections.Generic;
@@ -23,10 +24,12 @@ public class Shell
             case "click": Click(arg); break;
             case "type": Type(arg); break;
             case "drag": Drag(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+            case "key": Key(arg); break;
+            case "send": Send(arg); break;
             case "wait": waitUntil = now + double.Parse(arg, CultureInfo.InvariantCulture); break;
             case "show": Console.WriteLine(string.Join(Environment.NewLine, Screen())); break;
             case "quit": quit = true; break;
-            default: Console.WriteLine("commands: click <path>, type <path> <text>, drag <pixels>, wait <seconds>, show, quit"); break;
+            default: Console.WriteLine("commands: click <path>, type <path> <text>, drag <pixels>, key <axis> <value>, send <object> <method> [arg], wait <seconds>, show, quit"); break;
         }
     }
 
@@ -55,6 +58,22 @@ public class Shell
     {
         Vector2 from = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
         FingerGestures.Drag(from, new Vector2(from.x + pixels, from.y));
+    }
+
+    /// <summary>Holds an input axis (Horizontal, Vertical: move; Turn: turn) at a value from -1 to 1.</summary>
+    public static void Key(string axisAndValue)
+    {
+        string[] words = axisAndValue.Split(' ');
+        Engine.SetAxis(words[0], float.Parse(words[1], CultureInfo.InvariantCulture));
+    }
+
+    /// <summary>What a native plug-in's UnitySendMessage does: a message by name to an object.</summary>
+    public static void Send(string objectMethodArg)
+    {
+        string[] words = objectMethodArg.Split(new[] { ' ' }, 3);
+        GameObject target = GameObject.Find(words[0]);
+        if (target == null) Console.WriteLine("no object " + words[0]);
+        else target.SendMessage(words[1], words.Length > 2 ? words[2] : null, SendMessageOptions.DontRequireReceiver);
     }
 
     /// <summary>The active objects with something visible: "path: what it shows".</summary>

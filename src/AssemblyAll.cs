@@ -108,6 +108,7 @@ public enum CRDoorValveState {
 }
 public enum CRGameState {
     InGame,
+    Gameruning = InGame,
     GamePause,
     GameOver,
 }
@@ -142,6 +143,7 @@ public enum CRLifeState {
 public enum CRMultiMode {
     /// use photon wifi network
     LocalWiFi,
+    LocalMultiPlayer = LocalWiFi,
     /// use photon cloud network
     PhotonCloudOnline,
 }
@@ -302,6 +304,7 @@ public enum CRTeamType {
 }
 public enum CRThemeType {
     ThemeNormal,
+    ThemeDefault = ThemeNormal,
     ThemeChristmas,
 }
 public enum CRValveID {

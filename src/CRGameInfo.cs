@@ -150,6 +150,7 @@ public class CRGameInfo : MonoBehaviour {
     void Awake()
     {
         mInstance = this;
+        Init();
 
         // GameObject.Find returns null when no object has this name, and the
         // GetComponentsInChildren call then throws, leaving the later lists unset.

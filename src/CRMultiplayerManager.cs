@@ -756,6 +756,27 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
         serverPeerId = id;
     }
 
+    /// <summary>
+    /// Tells the other players' robbers that they win or lose.
+    /// </summary>
+    public void SetRobberWinOrLoseState(bool win)
+    {
+        if (this.multiplayerMode == CRMultiMode.LocalMultiPlayer || !PhotonNetwork.connected)
+        {
+            return;
+        }
+        photonView.RPC("SetRobberWinOrLose", PhotonTargets.Others, win ? "win" : "lose");
+    }
+
+    public void SetCopWinOrLoseState(bool win)
+    {
+        if (this.multiplayerMode == CRMultiMode.LocalMultiPlayer || !PhotonNetwork.connected)
+        {
+            return;
+        }
+        photonView.RPC("SetCopWinOrLose", PhotonTargets.Others, win ? "win" : "lose");
+    }
+
     [RPC]
     public void SetRobberWinOrLose(string strwinorlose)
     {
@@ -966,7 +987,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
             }
         }
 
-        if (tmpPlayerList.Count < 2 && mEDoorOpenOrClose != 1)
+        if (tmpPlayerList.Count < 1 && mEDoorOpenOrClose != 1)
             return;
 
         if (myPlayerInfo.mId != string.Empty)

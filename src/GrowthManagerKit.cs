@@ -96,6 +96,20 @@ public class GrowthManagerKit
         return num;
     }
 
+    /// <summary>
+    /// Takes one potion from the stock; false when there is none.
+    /// </summary>
+    public static bool UseOneSprintPotion()
+    {
+        int num = GetCurSprintPotionNum();
+        if (num <= 0)
+        {
+            return false;
+        }
+        PlayerPrefs.SetInt("SprintPotionNum", num - 1);
+        return true;
+    }
+
     public static void AddCurSprintPotionNum(int num)
     {
         PlayerPrefs.SetInt("SprintPotionNum", GetCurSprintPotionNum() + num);

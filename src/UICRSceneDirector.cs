@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 
-public class UICRSceneDirector : MonoBehaviour {
+public partial class UICRSceneDirector : MonoBehaviour {
 
     public static UICRSceneDirector mInstance; 
 

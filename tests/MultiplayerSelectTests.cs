@@ -7,21 +7,8 @@ using System.Text.Json.Nodes;
 using UnityEngine;
 using Xunit;
 
-public sealed class MultiplayerSelectTests : IDisposable
+public sealed class MultiplayerSelectTests : WithRelay
 {
-    private readonly PhotonRelay relay = new PhotonRelay("127.0.0.1:0");
-
-    public MultiplayerSelectTests()
-    {
-        Environment.SetEnvironmentVariable("PHOTON_SERVER", relay.address);
-    }
-
-    public void Dispose()
-    {
-        PhotonNetwork.Disconnect();
-        relay.Dispose();
-    }
-
     private static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 
     private static void StartWorldWide()
@@ -181,7 +168,7 @@ public sealed class MultiplayerSelectTests : IDisposable
         JsonObject joined = Next(other, "playerJoined");
         Assert.Equal(PhotonNetwork.player.ID, (int)joined["id"]);
 
-        PhotonNetwork.Disconnect();
+        Sim.Start("Loading");
         PhotonClient third = new PhotonClient();
         third.Connect("Third");
         third.JoinRoom("Duo");

@@ -94,3 +94,20 @@ public sealed class WwwServer : IDisposable
         listener.Close();
     }
 }
+
+/// <summary>A test with the Photon relay in-process, the program pointed at it.</summary>
+public abstract class WithRelay : IDisposable
+{
+    protected readonly PhotonRelay relay = new PhotonRelay("127.0.0.1:0");
+
+    protected WithRelay()
+    {
+        Environment.SetEnvironmentVariable("PHOTON_SERVER", relay.address);
+    }
+
+    public virtual void Dispose()
+    {
+        PhotonNetwork.Disconnect();
+        relay.Dispose();
+    }
+}

@@ -23,12 +23,13 @@ public class UILabel : UIWidget
 {
     public string text = "";
 
-    protected override string See() { return "\"" + text + "\""; }
+    protected override string See() { return text.Length == 0 ? null : "\"" + text + "\""; }
 }
 
 public class UISprite : UIWidget
 {
     public string spriteName = "";
+    public float fillAmount = 1f;
 
     protected override string See() { return "sprite " + spriteName; }
 }

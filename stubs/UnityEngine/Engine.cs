@@ -18,9 +18,9 @@ namespace UnityEngine
         {
             internal readonly MonoBehaviour owner;
             internal readonly string method;
-            internal readonly float at;
+            internal readonly float at, repeat;
 
-            internal Timer(MonoBehaviour owner, string method, float at) { this.owner = owner; this.method = method; this.at = at; }
+            internal Timer(MonoBehaviour owner, string method, float at, float repeat) { this.owner = owner; this.method = method; this.at = at; this.repeat = repeat; }
         }
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
@@ -48,6 +48,9 @@ namespace UnityEngine
         }
 
         public static void AddScene(string name, Action build) { scenes[name] = build; }
+
+        /// <summary>The device's input: an axis (Horizontal, Vertical, Turn) held at a value until changed.</summary>
+        public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
 
         /// <summary>An asset that Resources.Load finds by name; a game object becomes a kept prefab.</summary>
         public static void AddResource(string name, Object asset)
@@ -87,6 +90,7 @@ namespace UnityEngine
             pendingLevel = null;
             built = null;
             Time.time = Time.deltaTime = 0f;
+            Input.axes.Clear();
             Time.frameCount = 0;
             Application.loadedLevelName = null;
             PlayerPrefs.Clear(null);
@@ -121,6 +125,7 @@ namespace UnityEngine
             Time.time += deltaTime;
             Time.frameCount++;
             BeforeUpdate?.Invoke();
+            Physics.Step();
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.IsLive && !b.started) { b.started = true; Call(b, "Start", null); }
             foreach (Behaviour b in behaviours.ToArray())
@@ -155,7 +160,16 @@ namespace UnityEngine
         /// Copies a game object's hierarchy with its components' fields, re-pointing references inside
         /// the hierarchy at the copies; Awake runs on the copies once all are made.
         /// </summary>
-        internal static Object Clone(Object original)
+        internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Clone(original, go =>
+            {
+                go.transform.position = position;
+                go.transform.rotation = rotation;
+            });
+        }
+
+        internal static Object Clone(Object original, Action<GameObject> place = null)
         {
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
@@ -164,6 +178,7 @@ namespace UnityEngine
             GameObject copy = Copy(source, null, copies);
             copy.name = source.name + "(Clone)";
             if (source.prefab) copy.activeSelfField = true;
+            place?.Invoke(copy);
             foreach (KeyValuePair<Object, Object> pair in copies)
                 if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, copies);
             List<Behaviour> awake = built;
@@ -350,7 +365,9 @@ namespace UnityEngine
             foreach (Timer t in timers.Where(t => t.at <= Time.time).ToList())
             {
                 timers.Remove(t);
-                if (!t.owner.destroyed) Call(t.owner, t.method, null);
+                if (t.owner.destroyed) continue;
+                if (t.repeat > 0f) timers.Add(new Timer(t.owner, t.method, t.at + t.repeat, t.repeat));
+                Call(t.owner, t.method, null);
             }
         }
 

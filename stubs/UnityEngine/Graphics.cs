@@ -60,7 +60,7 @@ namespace UnityEngine
 
         public override string Describe()
         {
-            return enabled ? "model " + (material == null ? "" : material.name + " ") + "facing " + transform.eulerAngles.y.ToString("F0", CultureInfo.InvariantCulture) : null;
+            return enabled ? "model " + (material == null ? "" : material.name + " ") + "at " + transform.position + " facing " + transform.eulerAngles.y.ToString("F0", CultureInfo.InvariantCulture) : null;
         }
     }
 

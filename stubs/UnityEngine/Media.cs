@@ -13,7 +13,40 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
+        public AudioClip clip;
+        public bool loop;
+
         public void PlayOneShot(AudioClip clip) { Debug.Log("Sound: " + (clip == null ? "none" : clip.name)); }
+
+        public void Play() { PlayOneShot(clip); }
+
+        public void Stop() { }
+    }
+
+    public class AudioListener : Behaviour
+    {
+    }
+
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+
+    /// <summary>Keeps which clip runs.</summary>
+    public class Animation : Behaviour
+    {
+        public WrapMode wrapMode;
+        public string playing;
+
+        public bool Play(string animation)
+        {
+            playing = animation;
+            return true;
+        }
+
+        public void Stop() { playing = null; }
+
+        public void Stop(string name)
+        {
+            if (playing == name) playing = null;
+        }
     }
 
     public class GUIText : Behaviour

@@ -47,6 +47,12 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
 
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            T copy = (T)Engine.Clone(original, position, rotation);
+            return copy;
+        }
+
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
@@ -74,6 +80,9 @@ namespace UnityEngine
         }
 
         public GameObject gameObject { get { return this; } }
+
+        /// <summary>The old name of activeSelf and SetActive.</summary>
+        public bool active { get { return activeSelf; } set { SetActive(value); } }
 
         public Transform transform { get { return (Transform)components[0]; } }
         public string tag { get; set; } = "Untagged";
@@ -112,7 +121,18 @@ namespace UnityEngine
             return found;
         }
 
+        /// <summary>This object's and its children's, depth first; active objects only.</summary>
+        public T[] GetComponentsInChildren<T>()
+        {
+            if (!activeInHierarchy) return new T[0];
+            return GetComponents<T>().Concat(transform.children.ToList().SelectMany(c => c.gameObject.GetComponentsInChildren<T>())).ToArray();
+        }
+
         public static GameObject Find(string name) { return Engine.Find(name); }
+
+        public static GameObject FindWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
+
+        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
@@ -142,6 +162,8 @@ namespace UnityEngine
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
 
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
+
+        public AudioSource audio { get { return owner.GetComponent<AudioSource>(); } }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -184,6 +206,25 @@ namespace UnityEngine
         {
             get { return rotation.eulerAngles; }
             set { rotation = Quaternion.Euler(value.x, value.y, value.z); }
+        }
+
+        public Vector3 forward { get { return rotation * Vector3.forward; } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
+        public int childCount { get { return children.Count; } }
+
+        public Transform GetChild(int index) { return children[index]; }
+
+        public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
+
+        public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
+
+        public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+        {
+            Vector3 d = worldPosition - position;
+            if (d.magnitude < 1e-6f) return;
+            float yaw = (float)(Math.Atan2(d.x, d.z) * 180 / Math.PI);
+            float pitch = (float)(-Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * 180 / Math.PI);
+            rotation = Quaternion.Euler(pitch, yaw, 0);
         }
 
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
@@ -239,7 +280,9 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public void Invoke(string methodName, float time) { Engine.timers.Add(new Engine.Timer(this, methodName, Time.time + time)); }
+        public void Invoke(string methodName, float time) { Engine.timers.Add(new Engine.Timer(this, methodName, Time.time + time, 0f)); }
+
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.timers.Add(new Engine.Timer(this, methodName, Time.time + time, repeatRate)); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 

@@ -17,6 +17,15 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
+        public static float timeScale = 1f;
+        public static float fixedDeltaTime = 0.02f;
+    }
+
+    public static class Input
+    {
+        internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+
+        public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
     }
 
     public static class Application
@@ -81,6 +90,9 @@ namespace UnityEngine
 
         /// <summary>The top is excluded (as Unity's int form).</summary>
         public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
+
+        /// <summary>Both ends included.</summary>
+        public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
     }
 
     public static class Debug
