@@ -65,13 +65,13 @@ public sealed class MatchTests : WithRelay
     /// <summary>The other player's next message of that kind (an RPC by its method name), the game running meanwhile.</summary>
     private JsonObject Next(string op, string method = null, string forwarded = null)
     {
-        for (int frame = 0; frame < 900; frame++)
+        for (int frame = 0; frame < 300; frame++)
         {
             while (other.TryReceive(out JsonObject m))
                 if ((string)m["op"] == op && (method == null || (string)m["method"] == method)
                     && (forwarded == null || (string)PhotonClient.RpcArgs(m)[2] == forwarded)) return m;
             Engine.Step(1f / 30);
-            System.Threading.Thread.Sleep(2);
+            System.Threading.Thread.Sleep(10);
         }
         throw new Xunit.Sdk.XunitException("the other player got no " + (method ?? forwarded ?? op));
     }

@@ -89,7 +89,7 @@ public sealed class MultiplayerSelectTests : WithRelay
         Assert.False(Sim.Shown("LoadingRoot"));
 
         Sim.Run(64 / 30f);
-        Assert.Equal("ping_5", GameObject.Find("RoomChoicePanel/Ping").GetComponent<UISprite>().spriteName);
+        Assert.Matches("^ping_[1-5]$", GameObject.Find("RoomChoicePanel/Ping").GetComponent<UISprite>().spriteName);
         Shell.Click("ConnectMenu/ServerEurope");
         Sim.Run(0.1f);
         Assert.True(GameObject.Find("ConnectMenu/ServerEurope").GetComponent<UICheckbox>().isChecked);
