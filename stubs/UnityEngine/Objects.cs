@@ -49,8 +49,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            T copy = (T)Engine.Clone(original, position, rotation);
-            return copy;
+            return (T)Engine.Clone(original, position, rotation);
         }
 
         public static void DontDestroyOnLoad(Object obj)
