@@ -24,9 +24,6 @@ public class UIMenuDirector : MonoBehaviour
     public delegate void CRStartEventHandler();
     public static event CRStartEventHandler OnCRStart;
 
-    public delegate void ChatTextEventHandler(bool isShow);
-    public static event ChatTextEventHandler OnChatText;
-
     /// <summary>
     /// Height of a banner in the menu's units.
     /// </summary>
@@ -73,7 +70,5 @@ public class UIMenuDirector : MonoBehaviour
     public void PushChatTextEvent(bool isShow)
     {
         isShowChatText = isShow;
-        if (OnChatText != null)
-            OnChatText(isShow);
     }
 }
