@@ -198,25 +198,34 @@ public static partial class Scenes
         return avatar;
     }
 
-    private static GameObject LobbyButton(GameObject panel, Lobby name, string caption, Data data = Data.Nil)
+    /// <summary>A lobby button of either match: its event (field mButtonName), sprite, caption and, with data, its reader (field mData).</summary>
+    private static GameObject LobbyButton<TButton, TReader>(GameObject panel, System.Enum name, string caption, System.Enum data = null) where TButton : MonoBehaviour where TReader : MonoBehaviour
     {
         GameObject button = Obj(name.ToString(), panel);
         button.AddComponent<UIImageButton>();
-        button.AddComponent<CRLobbyButtonEvent>().mButtonName = name;
+        typeof(TButton).GetField("mButtonName").SetValue(button.AddComponent<TButton>(), name);
         Obj("Sprite", button).AddComponent<UISprite>().spriteName = "ButtonNull_2";
         Label("Label", button, caption);
-        if (data != Data.Nil) button.AddComponent<CRLobbyDataReader>().mData = data;
+        if (data != null) typeof(TReader).GetField("mData").SetValue(button.AddComponent<TReader>(), data);
         return button;
     }
 
-    private static UILabel DataLabel(string name, GameObject parent, Data data)
+    private static GameObject LobbyButton(GameObject panel, Lobby name, string caption, Data data = Data.Nil)
+    {
+        return LobbyButton<CRLobbyButtonEvent, CRLobbyDataReader>(panel, name, caption, data == Data.Nil ? null : data);
+    }
+
+    /// <summary>A label a lobby data reader (field mData) fills; the player lists have their twenty rows.</summary>
+    private static UILabel DataLabel<TReader>(string name, GameObject parent, System.Enum data) where TReader : MonoBehaviour
     {
         UILabel label = Label(name, parent, "");
-        label.gameObject.AddComponent<CRLobbyDataReader>().mData = data;
-        if (data == Data.PlayerList || data == Data.PlayerListInGame || data == Data.WWPlayerList)
+        typeof(TReader).GetField("mData").SetValue(label.gameObject.AddComponent<TReader>(), data);
+        if (data.ToString().Contains("PlayerList"))
             for (int i = 1; i <= 20; i++) Label("PlayerStatusLabel_" + i, label.gameObject, "");
         return label;
     }
+
+    private static UILabel DataLabel(string name, GameObject parent, Data data) { return DataLabel<CRLobbyDataReader>(name, parent, data); }
 
     private static GameObject HudButton(GameObject panel, string name, GameObject target, string function)
     {

@@ -96,7 +96,4 @@ public static partial class Scenes
         info.notJoinableLogo = Label("Closed", prefab, "Closed").gameObject;
         return prefab;
     }
-
-    /// <summary>Scenes that later issues build; until then they are empty.</summary>
-    private static void Empty() { }
 }

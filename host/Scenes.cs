@@ -14,8 +14,10 @@ public static partial class Scenes
         Engine.AddScene("CRScene1", () => Match(CRMultiMode.LocalMultiPlayer));
         Engine.AddScene("CRScene1_1", () => Match(CRMultiMode.PhotonCloudOnline));
         Engine.AddScene("CRScene2_1", () => Match(CRMultiMode.PhotonCloudOnline));
-        foreach (string scene in new[] { "FreeRun3", "FreeRun4" })
-            Engine.AddScene(scene, Empty);
+        Engine.AddScene("FreeRun", () => FreeRun(false));
+        Engine.AddScene("FreeRun2", () => FreeRun(false));
+        Engine.AddScene("FreeRun3", () => FreeRun(true));
+        Engine.AddScene("FreeRun4", () => FreeRun(true));
         Engine.AddResource("EveryplayControllerPrefab", Prefab("EveryplayController", typeof(EveryplayController)));
     }
 

@@ -1,6 +1,7 @@
 // The host's typed commands, one per line: click <path>, type <path> <text>, drag <pixels>,
-// key <axis> <value>, send <object> <method> [arg], wait <seconds>, show, quit. What a person
-// would see is each active object's visible components; every change to it is printed.
+// key <axis> <value>, stick <x> <y>, touch [<x> <y>], send <object> <method> [arg], wait <seconds>,
+// show, quit. What a person would see is each active object's visible components and the GUI drawn;
+// every change to it is printed.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -25,11 +26,13 @@ public class Shell
             case "type": Type(arg); break;
             case "drag": Drag(float.Parse(arg, CultureInfo.InvariantCulture)); break;
             case "key": Key(arg); break;
+            case "stick": Stick(arg); break;
+            case "touch": Touch(arg); break;
             case "send": Send(arg); break;
             case "wait": waitUntil = now + double.Parse(arg, CultureInfo.InvariantCulture); break;
             case "show": Console.WriteLine(string.Join(Environment.NewLine, Screen())); break;
             case "quit": quit = true; break;
-            default: Console.WriteLine("commands: click <path>, type <path> <text>, drag <pixels>, key <axis> <value>, send <object> <method> [arg], wait <seconds>, show, quit"); break;
+            default: Console.WriteLine("commands: click <path>, type <path> <text>, drag <pixels>, key <axis> <value>, stick <x> <y>, touch [<x> <y>], send <object> <method> [arg], wait <seconds>, show, quit"); break;
         }
     }
 
@@ -67,6 +70,27 @@ public class Shell
         Engine.SetAxis(words[0], float.Parse(words[1], CultureInfo.InvariantCulture));
     }
 
+    /// <summary>Holds the on-screen stick at x (right) and y (forward), each from -1 to 1, with a second finger (0 0: let go).</summary>
+    public static void Stick(string xy)
+    {
+        string[] words = xy.Split(' ');
+        VCAnalogJoystickBase stick = VCAnalogJoystickBase.GetInstance("stick");
+        if (stick == null) Console.WriteLine("no stick here");
+        else
+        {
+            stick.AxisX = float.Parse(words[0], CultureInfo.InvariantCulture);
+            stick.AxisY = float.Parse(words[1], CultureInfo.InvariantCulture);
+            Engine.SetTouch(1, stick.AxisX == 0 && stick.AxisY == 0 ? null : new Vector2(150, 150));
+        }
+    }
+
+    /// <summary>A finger held on the screen at pixels x, y from the bottom left; no pixels: the finger lifts.</summary>
+    public static void Touch(string xy)
+    {
+        string[] words = xy.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        Engine.SetTouch(0, words.Length < 2 ? null : new Vector2(float.Parse(words[0], CultureInfo.InvariantCulture), float.Parse(words[1], CultureInfo.InvariantCulture)));
+    }
+
     /// <summary>What a native plug-in's UnitySendMessage does: a message by name to an object.</summary>
     public static void Send(string objectMethodArg)
     {
@@ -85,6 +109,7 @@ public class Shell
             string seen = string.Join(" ", go.GetComponents<Component>().Where(c => !(c is Behaviour b) || b.enabled).Select(c => c.Describe()).Where(d => d != null));
             if (seen.Length > 0) lines.Add(Path(go.transform) + ": " + seen);
         }
+        lines.AddRange(Engine.GuiDraws);
         return lines;
     }
 

@@ -1,7 +1,7 @@
 /*
  * Drives one AI soldier. It picks a target, spawns an aimed BulletEnemy at random frame intervals,
  * takes damage, flees once when its blood lands in a band, and is removed two seconds after a
- * death animation. In Skirmish mode Update always targets the player. In Team mode it targets an
+ * death animation. In Kill mode Update always targets the player. In Team mode it targets an
  * opponent chosen by a random index, or sometimes the player. BulletEnemy calls ReceiveDamage,
  * setAnotherTarget and the wall-hit counter methods. decreaseBlood is a second damage path that
  * also credits the player with a kill and one coin.
@@ -160,9 +160,9 @@ public class enemyLogic : MonoBehaviour {
 		}
 		if (!bEscape)
 		{
-			if (Game.mInstance.gameMode == Game.Mode.Skirmish)
+			if (Game.mInstance.gameMode == Game.Mode.Kill)
 			{
-				// Skirmish looks up the player again every frame, so every unit chases the player.
+				// Kill mode looks up the player again every frame, so every unit chases the player.
 				target = GameObject.Find("ExampleCharacter/PlayerPosition").GetComponent<Transform>();
 			}else if (Game.mInstance.gameMode == Game.Mode.Team)
 			{

@@ -32,7 +32,7 @@ public class NetPlayerController : MonoBehaviour {
 	public void SetPosition(Vector3 pos){
 		// Moves the root so that bodyTransform lands on pos, 0.233 higher. A dead player's
 		// position stays unchanged.
-		if(CNRMultiplayerManager.mInstance.multiplayerMode == MultiplayerMode.PhotonNetwork){
+		if(CNRMultiplayerManager.mInstance.multiplayerMode == MultiMode.PhotonCloudOnline){
 			if(mCurStatus == PlayerStatus.dead){
 				transform.position = new Vector3(transform.position.x, transform.position.y , transform.position.z);
 			}else{

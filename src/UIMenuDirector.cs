@@ -2,7 +2,8 @@
  * The in-match menu. Awake publishes the instance; isChat is true while the chat is open, and
  * MovePositionForBanner lifts the menu to leave room for a banner at the bottom of the screen.
  * GenCRStartEvent raises the start event of the lobby's Start button; the chat label shows the
- * match's latest messages, and PushChatTextEvent shows or hides them.
+ * match's latest messages, and PushChatTextEvent shows or hides them. The FreeRun menu's buttons
+ * raise the mode, pause, resume, restart, menu and chat events that Game handles.
  */
 using UnityEngine;
 
@@ -21,8 +22,27 @@ public class UIMenuDirector : MonoBehaviour
 
     private const int shownMessageNum = 3;
 
+    /// <summary>
+    /// The chat box whose text the send button posts.
+    /// </summary>
+    public UILabel chatInput;
+
+    public enum SceneModTag { SceneModTag_1 = 1, SceneModTag_2, SceneModTag_3, SceneModTag_4, SceneModTag_5, SceneModTag_6 }
+
     public delegate void CRStartEventHandler();
     public static event CRStartEventHandler OnCRStart;
+
+    public delegate void ModSelectEventHandler(SceneModTag sTag);
+    public static event ModSelectEventHandler OnModSelect;
+
+    public delegate void GameEventHandler();
+    public static event GameEventHandler OnGamePaused;
+    public static event GameEventHandler OnGameResume;
+    public static event GameEventHandler OnGameRestart;
+    public static event GameEventHandler OnGameMenu;
+
+    public delegate void SendMsgEventHandler(string msg);
+    public static event SendMsgEventHandler OnSendMsg;
 
     /// <summary>
     /// Height of a banner in the menu's units.
@@ -44,12 +64,13 @@ public class UIMenuDirector : MonoBehaviour
 
     private void Update()
     {
-        if (chatLabel == null || CRMultiplayerManager.mInstance == null)
+        System.Collections.Generic.List<string> messages = CRMultiplayerManager.mInstance != null ? CRMultiplayerManager.mInstance.mMessageList
+            : CNRMultiplayerManager.mInstance != null ? CNRMultiplayerManager.mInstance.mMessageList : null;
+        if (chatLabel == null || messages == null)
         {
             return;
         }
         chatLabel.enabled = isShowChatText;
-        System.Collections.Generic.List<string> messages = CRMultiplayerManager.mInstance.mMessageList;
         int first = System.Math.Max(0, messages.Count - shownMessageNum);
         chatLabel.text = string.Join(" / ", messages.GetRange(first, messages.Count - first));
     }
@@ -70,5 +91,49 @@ public class UIMenuDirector : MonoBehaviour
     public void PushChatTextEvent(bool isShow)
     {
         isShowChatText = isShow;
+    }
+
+    public void GenModSelectEvent(SceneModTag sTag)
+    {
+        if (OnModSelect != null)
+            OnModSelect(sTag);
+    }
+
+    public void GenGamePausedEvent()
+    {
+        if (OnGamePaused != null)
+            OnGamePaused();
+    }
+
+    public void GenGameResumeEvent()
+    {
+        if (OnGameResume != null)
+            OnGameResume();
+    }
+
+    public void GenGameRestartEvent()
+    {
+        if (OnGameRestart != null)
+            OnGameRestart();
+    }
+
+    /// <summary>
+    /// Leaves the match for the main menu.
+    /// </summary>
+    public void GenGameMenuEvent()
+    {
+        if (OnGameMenu != null)
+            OnGameMenu();
+        Application.LoadLevel("MainMenu");
+    }
+
+    /// <summary>
+    /// Posts the chat box's text and empties it.
+    /// </summary>
+    public void GenSendMsgEvent()
+    {
+        if (OnSendMsg != null && chatInput.text.Length > 0)
+            OnSendMsg(chatInput.text);
+        chatInput.text = string.Empty;
     }
 }

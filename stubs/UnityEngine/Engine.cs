@@ -29,6 +29,7 @@ namespace UnityEngine
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        internal static readonly List<string> sceneOrder = new List<string>();
         private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static readonly Dictionary<string, Object> resources = new Dictionary<string, Object>();
         internal static readonly List<Object> assets = new List<Object>();
@@ -47,10 +48,31 @@ namespace UnityEngine
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
         }
 
-        public static void AddScene(string name, Action build) { scenes[name] = build; }
+        public static void AddScene(string name, Action build)
+        {
+            if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
+            scenes[name] = build;
+        }
 
         /// <summary>The device's input: an axis (Horizontal, Vertical, Turn) held at a value until changed.</summary>
         public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
+
+        /// <summary>
+        /// A finger put down at a screen point and held (null: lifted). Its first frame is Began, and
+        /// then, as Unity turns touches into mouse clicks, OnMouseDown goes to what the main camera sees there.
+        /// </summary>
+        public static void SetTouch(int fingerId, Vector2? position)
+        {
+            Input.touches.RemoveAll(t => t.fingerId == fingerId);
+            if (position == null) return;
+            Input.touches.Add(new Touch { fingerId = fingerId, position = position.Value, phase = TouchPhase.Began });
+            Camera cam = Camera.main;
+            if (cam != null && Physics.Raycast(cam.ScreenPointToRay(position.Value), out RaycastHit hit, float.MaxValue))
+                hit.collider.gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+        }
+
+        /// <summary>What the scripts drew in OnGUI on the last frame.</summary>
+        public static IEnumerable<string> GuiDraws { get { return GUI.draws; } }
 
         /// <summary>An asset that Resources.Load finds by name; a game object becomes a kept prefab.</summary>
         public static void AddResource(string name, Object asset)
@@ -75,6 +97,10 @@ namespace UnityEngine
         /// <summary>Back to an empty engine: no objects, time zero, empty PlayerPrefs in memory.</summary>
         public static void Reset()
         {
+            bool throwing = ThrowExceptions;
+            ThrowExceptions = false;
+            foreach (GameObject go in objects.Where(o => !o.destroyed && o.transform.parent == null).ToList()) DestroyNow(go);
+            ThrowExceptions = throwing;
             foreach (GameObject go in objects)
             {
                 go.destroyed = true;
@@ -91,6 +117,8 @@ namespace UnityEngine
             built = null;
             Time.time = Time.deltaTime = 0f;
             Input.axes.Clear();
+            Input.touches.Clear();
+            GUI.draws.Clear();
             Time.frameCount = 0;
             Application.loadedLevelName = null;
             PlayerPrefs.Clear(null);
@@ -134,6 +162,11 @@ namespace UnityEngine
             RunCoroutines();
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.IsLive && b.started) Call(b, "LateUpdate", null);
+            GUI.draws.Clear();
+            foreach (Behaviour b in behaviours.ToArray())
+                if (b.IsLive && b.started) Call(b, "OnGUI", null);
+            for (int i = 0; i < Input.touches.Count; i++)
+                Input.touches[i] = new Touch { fingerId = Input.touches[i].fingerId, position = Input.touches[i].position, phase = TouchPhase.Stationary };
             foreach ((Object obj, float at) d in destroys.ToArray())
                 if (d.at <= Time.time) { destroys.Remove(d); DestroyNow(d.obj); }
             if (pendingLevel != null)

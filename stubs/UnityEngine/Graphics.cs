@@ -27,6 +27,7 @@ namespace UnityEngine
     {
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Max(float a, float b) { return Math.Max(a, b); }
+        public static int Min(int a, int b) { return Math.Min(a, b); }
         public static float Clamp01(float value) { return Math.Max(0f, Math.Min(1f, value)); }
     }
 
@@ -42,6 +43,7 @@ namespace UnityEngine
 
     public class Texture : Object
     {
+        public int width, height;
     }
 
     public class Texture2D : Texture
@@ -76,6 +78,19 @@ namespace UnityEngine
         public static Camera main
         {
             get { return Engine.Objects.Where(o => o.tag == "MainCamera" && o.activeInHierarchy).Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled); }
+        }
+
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            return new Ray(transform.position, ScreenToWorldPoint(new Vector3(position.x, position.y, 1f)) - transform.position);
+        }
+
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            float halfHeight = local.z * (float)Math.Tan(fieldOfView * Math.PI / 360);
+            float halfWidth = halfHeight * Screen.width / Screen.height;
+            return new Vector3((local.x / halfWidth + 1) / 2 * Screen.width, (local.y / halfHeight + 1) / 2 * Screen.height, local.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)

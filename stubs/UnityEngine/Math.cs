@@ -34,6 +34,12 @@ namespace UnityEngine
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
+
+        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
+
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Math.Max(0f, Math.Min(1f, t)); }
+
+        public void Normalize() { this = magnitude > 1e-5f ? this / magnitude : zero; }
     }
 
     public struct Quaternion
@@ -60,6 +66,25 @@ namespace UnityEngine
         }
 
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+
+        /// <summary>Turned to face the direction, kept upright (yaw, then pitch).</summary>
+        public static Quaternion LookRotation(Vector3 forward)
+        {
+            if (forward.magnitude < 1e-6f) return identity;
+            float yaw = (float)(Math.Atan2(forward.x, forward.z) * 180 / Math.PI);
+            float pitch = (float)(-Math.Atan2(forward.y, Math.Sqrt(forward.x * forward.x + forward.z * forward.z)) * 180 / Math.PI);
+            return Euler(pitch, yaw, 0);
+        }
+
+        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+        {
+            t = Math.Max(0f, Math.Min(1f, t));
+            double dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+            if (dot < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); dot = -dot; }
+            double angle = Math.Acos(Math.Min(1.0, dot)), sin = Math.Sin(angle);
+            float wa = sin < 1e-6 ? 1 - t : (float)(Math.Sin((1 - t) * angle) / sin), wb = sin < 1e-6 ? t : (float)(Math.Sin(t * angle) / sin);
+            return new Quaternion(wa * a.x + wb * b.x, wa * a.y + wb * b.y, wa * a.z + wb * b.z, wa * a.w + wb * b.w);
+        }
 
         /// <summary>Degrees about z, then x, then y, as Unity applies them.</summary>
         public static Quaternion Euler(float x, float y, float z)

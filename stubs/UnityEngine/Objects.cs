@@ -140,12 +140,29 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
+            if (activeInHierarchy && !Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+
+        /// <summary>SendMessage to this object and every active object below it.</summary>
+        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
             if (!activeInHierarchy) return;
+            bool received = false;
+            foreach (GameObject go in GetComponentsInChildren<Transform>().Select(t => t.gameObject).ToList())
+                received |= go.Deliver(methodName, parameter);
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+        }
+
+        private bool Deliver(string methodName, object value)
+        {
             bool received = false;
             foreach (Component c in components.ToArray())
                 received |= c is MonoBehaviour && !c.destroyed && Engine.Call(c, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            return received;
         }
     }
 
@@ -220,11 +237,11 @@ namespace UnityEngine
         public void LookAt(Vector3 worldPosition, Vector3 worldUp)
         {
             Vector3 d = worldPosition - position;
-            if (d.magnitude < 1e-6f) return;
-            float yaw = (float)(Math.Atan2(d.x, d.z) * 180 / Math.PI);
-            float pitch = (float)(-Math.Atan2(d.y, Math.Sqrt(d.x * d.x + d.z * d.z)) * 180 / Math.PI);
-            rotation = Quaternion.Euler(pitch, yaw, 0);
+            if (d.magnitude >= 1e-6f) rotation = Quaternion.LookRotation(d);
         }
+
+        /// <summary>Moves along the object's own axes.</summary>
+        public void Translate(float x, float y, float z) { position += rotation * new Vector3(x, y, z); }
 
         public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
         {

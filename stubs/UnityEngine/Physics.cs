@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine (UnityEngine): plain physics. A collider is a box at its transform
 // (center and size scaled by the object's scale); a ray hits the nearest box it enters within its
-// distance; a trigger that starts or stops overlapping another collider sends OnTriggerEnter or
-// OnTriggerExit to both objects; CharacterController.Move moves the transform; forces only add to
-// the velocity.
+// distance, except on the Ignore Raycast layer; a trigger that starts or stops overlapping another
+// collider sends OnTriggerEnter or OnTriggerExit to both objects; CharacterController.Move moves
+// the transform and lands a fall on a solid below; forces only add to the velocity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,7 +57,10 @@ namespace UnityEngine
         protected override Vector3 LocalSize { get { return size; } }
     }
 
-    /// <summary>A box of the capsule's height and width; Move takes the step as it is and gravity is the mover's part.</summary>
+    /// <summary>
+    /// A box of the capsule's height and width; Move takes the step as it is, except that a fall stops on
+    /// the top of a solid collider below (then it is grounded). Gravity is the mover's part.
+    /// </summary>
     public class CharacterController : Collider
     {
         public float height = 2f, radius = 0.5f;
@@ -68,9 +71,22 @@ namespace UnityEngine
 
         public CollisionFlags Move(Vector3 motion)
         {
+            float bottom = bounds.min.y;
             transform.position += motion;
-            velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
             isGrounded = motion.y >= 0;
+            Bounds now = bounds;
+            foreach (Collider c in Physics.Colliders().Where(c => !c.isTrigger && c != this))
+            {
+                Bounds b = c.bounds;
+                if (motion.y < 0 && b.max.y <= bottom + 1e-4f && b.max.y > now.min.y && now.min.x < b.max.x && now.max.x > b.min.x && now.min.z < b.max.z && now.max.z > b.min.z)
+                {
+                    transform.position += new Vector3(0, b.max.y - now.min.y, 0);
+                    motion.y += b.max.y - now.min.y;
+                    now = bounds;
+                    isGrounded = true;
+                }
+            }
+            velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
             return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
     }
@@ -99,6 +115,8 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+        /// <summary>Rays pass through objects on this layer ("Ignore Raycast"), as by default in Unity.</summary>
+        public const int IgnoreRaycastLayer = 2;
         private static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
@@ -113,7 +131,7 @@ namespace UnityEngine
             if (length == 0) return false;
             Vector3 dir = direction / length;
             float best = maxDistance;
-            foreach (Collider c in Colliders())
+            foreach (Collider c in Colliders().Where(c => c.gameObject.layer != IgnoreRaycastLayer))
             {
                 Bounds b = c.bounds;
                 if (b.Contains(origin)) continue;
@@ -135,7 +153,7 @@ namespace UnityEngine
             return near <= far;
         }
 
-        private static List<Collider> Colliders()
+        internal static List<Collider> Colliders()
         {
             return Engine.Objects.SelectMany(o => o.GetComponents<Collider>()).Where(c => c.IsLive).ToList();
         }

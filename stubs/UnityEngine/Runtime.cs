@@ -25,15 +25,35 @@ namespace UnityEngine
     {
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
+        internal static readonly List<Touch> touches = new List<Touch>();
+
         public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
+
+        public static int touchCount { get { return touches.Count; } }
+
+        public static Touch GetTouch(int index) { return touches[index]; }
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+        public TouchPhase phase;
     }
 
     public static class Application
     {
         public static string loadedLevelName { get; internal set; }
 
+        /// <summary>The scene's place in the order the host added the scenes.</summary>
+        public static int loadedLevel { get { return Engine.sceneOrder.IndexOf(loadedLevelName); } }
+
         /// <summary>Loads the level at the end of the frame.</summary>
         public static void LoadLevel(string name) { Engine.RequestLoad(name); }
+
+        public static void LoadLevel(int index) { Engine.RequestLoad(Engine.sceneOrder[index]); }
 
         /// <summary>The browser is the device's part: the URL is printed.</summary>
         public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
