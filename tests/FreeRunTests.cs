@@ -65,6 +65,7 @@ public sealed class FreeRunTests
     {
         Sim.Start("FreeRun");
         Sim.Run(0.1f);
+        Player.blood = 10000;
         Assert.Equal("Deagle", GameObject.Find("InGameMenu/NGUI/SwitchButton/SwitchButtonBackground").GetComponent<UISprite>().spriteName);
         Shell.Click("InGameMenu/NGUI/SwitchButton/Switch");
         Assert.Equal("M67", GameObject.Find("InGameMenu/NGUI/SwitchButton/SwitchButtonBackground").GetComponent<UISprite>().spriteName);
@@ -76,6 +77,10 @@ public sealed class FreeRunTests
         Assert.False(GameObject.Find("InGameMenu/WeaponView/qiang_6").GetComponent<Renderer>().enabled);
         Sim.Run(0.6f);
         Assert.True(GameObject.Find("InGameMenu/WeaponView/qiang_6").GetComponent<Renderer>().enabled);
+        Sim.Run(4.5f);
+        Assert.Equal("0", Text("InGameMenu/NGUI/Bullets"));
+        Assert.True(NGUI.mInstance.noClips);
+        Assert.False(GameObject.Find("InGameMenu/WeaponView/qiang_6").GetComponent<Renderer>().enabled);
         Shell.Touch("");
         for (int i = 0; i < 5; i++) Shell.Click("InGameMenu/NGUI/SwitchButton/Switch");
         Assert.Equal(WeaponType.BallisticKnife, Player.mWeaponType);
@@ -226,6 +231,25 @@ public sealed class FreeRunTests
             Assert.True(toWall == null);
             Assert.Equal(i % 15, shooter.GetComponent<enemyLogic>().GetShootWallNum());
         }
+    }
+
+    [Fact]
+    public void HealthBarsFollowTheBloodAndATapOnABotLowersItsBar()
+    {
+        Sim.Start("FreeRun");
+        Sim.Run(0.1f);
+        Player.PlayerDamage(35);
+        Sim.Run(0.1f);
+        Assert.Contains("GUI blood_red at (50, 70) size 52x10", Engine.GuiDraws);
+        Assert.Contains("GUI \"You\"", string.Join("|", Engine.GuiDraws));
+
+        NPC bar = Bots("EnemyTag")[0].GetComponent<NPC>();
+        Vector3 onScreen = Camera.main.WorldToScreenPoint(bar.transform.position);
+        Shell.Touch(onScreen.x.ToString() + " " + onScreen.y.ToString());
+        Sim.Run(0.1f);
+        Shell.Touch("");
+        Assert.Equal(95, bar.HP);
+        Assert.Contains("GUI blood_red", string.Join("|", Engine.GuiDraws.Where(d => d.EndsWith("size 57x6"))));
     }
 
     [Fact]
