@@ -110,9 +110,10 @@ public class PlayerLogic : MonoBehaviour
             return;
         }
         GameObject target = hit.collider.gameObject;
-        if (target.tag == "EnemyTag" && target.GetComponent<enemyLogic>() != null)
+        enemyLogic bot = target.GetComponent<enemyLogic>();
+        if (target.tag == "EnemyTag" && bot != null)
         {
-            target.GetComponent<enemyLogic>().decreaseBlood(damages[w]);
+            bot.decreaseBlood(damages[w]);
         }
         NetPlayerController other = target.GetComponent<NetPlayerController>();
         if (other != null && CNRMultiplayerManager.mInstance != null && !CNRMultiplayerManager.mInstance.CheckIfInOneTeam(other.pInfo.mId))

@@ -88,16 +88,21 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float halfHeight = local.z * (float)Math.Tan(fieldOfView * Math.PI / 360);
-            float halfWidth = halfHeight * Screen.width / Screen.height;
-            return new Vector3((local.x / halfWidth + 1) / 2 * Screen.width, (local.y / halfHeight + 1) / 2 * Screen.height, local.z);
+            Vector2 half = HalfView(local.z);
+            return new Vector3((local.x / half.x + 1) / 2 * Screen.width, (local.y / half.y + 1) / 2 * Screen.height, local.z);
+        }
+
+        /// <summary>Half the width and height the camera sees at that distance.</summary>
+        private Vector2 HalfView(float distance)
+        {
+            float halfHeight = distance * (float)Math.Tan(fieldOfView * Math.PI / 360);
+            return new Vector2(halfHeight * Screen.width / Screen.height, halfHeight);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
-            float halfHeight = position.z * (float)Math.Tan(fieldOfView * Math.PI / 360);
-            float halfWidth = halfHeight * Screen.width / Screen.height;
-            Vector3 local = new Vector3((position.x / Screen.width * 2 - 1) * halfWidth, (position.y / Screen.height * 2 - 1) * halfHeight, position.z);
+            Vector2 half = HalfView(position.z);
+            Vector3 local = new Vector3((position.x / Screen.width * 2 - 1) * half.x, (position.y / Screen.height * 2 - 1) * half.y, position.z);
             return transform.position + transform.rotation * local;
         }
     }

@@ -37,7 +37,7 @@ namespace UnityEngine
 
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Math.Max(0f, Math.Min(1f, t)); }
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { return a + (b - a) * Mathf.Clamp01(t); }
 
         public void Normalize() { this = magnitude > 1e-5f ? this / magnitude : zero; }
     }
@@ -78,7 +78,7 @@ namespace UnityEngine
 
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
         {
-            t = Math.Max(0f, Math.Min(1f, t));
+            t = Mathf.Clamp01(t);
             double dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
             if (dot < 0) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); dot = -dot; }
             double angle = Math.Acos(Math.Min(1.0, dot)), sin = Math.Sin(angle);
