@@ -113,7 +113,7 @@ public static partial class Scenes
     {
         GameObject player = Obj("ExampleCharacter");
         player.tag = "Player";
-        player.AddComponent<CharacterController>();
+        player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
         player.AddComponent<AudioSource>();
         multiplayer.myPlayerObj = player;
         player.AddComponent<CRPlayerInfo>();
@@ -297,7 +297,7 @@ public static partial class Scenes
             check.AddComponent<TeamLogoSwitch>().myTag = CRTeamLogo.TeamLogo_0 + i;
         }
         director.everyplayToggleObj = Label("RecordToggle", hud, "Record").gameObject;
-        if (EveryplayController.mInstance != null) HudButton(director.everyplayToggleObj, "RecordButton", EveryplayController.mInstance.gameObject, "RecordingBtnPressed");
+        HudButton(director.everyplayToggleObj, "RecordButton", VideoController(), "RecordingBtnPressed");
         director.everyplayText = Label("RecordingText", hud, "Recording...").gameObject;
         director.everyplayText.SetActive(false);
         DataLabel("RoundTime", hud, Data.GameRoundTimeRest);

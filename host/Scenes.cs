@@ -27,6 +27,13 @@ public static partial class Scenes
         if (HeyzapManager.mInstance == null) Obj("HeyzapManager").AddComponent<HeyzapManager>();
     }
 
+    /// <summary>The video controller, kept across scenes: the main menu makes it from its prefab, and so does a later scene started first.</summary>
+    private static GameObject VideoController()
+    {
+        if (EveryplayController.mInstance != null) return EveryplayController.mInstance.gameObject;
+        return Object.Instantiate(Resources.Load("EveryplayControllerPrefab")) as GameObject;
+    }
+
     public static GameObject Obj(string name, GameObject parent = null, bool active = true)
     {
         GameObject go = new GameObject(name);

@@ -1,7 +1,7 @@
 /*
  * Moves and turns the local player from the input axes (Horizontal and Vertical move, Turn turns),
  * falling to the ground (height 0) under gravity, and sets actionState. A sprint potion (UICRSceneDirector.OnRun) doubles the speed
- * for sprintDuration seconds.
+ * for sprintDuration seconds. Change view (UICRSceneDirector.OnChangeView) watches the next live player.
  */
 using UnityEngine;
 
@@ -19,16 +19,23 @@ public class CRJoyStickController : MonoBehaviour
     private void OnEnable()
     {
         UICRSceneDirector.OnRun += OnRun;
+        UICRSceneDirector.OnChangeView += OnChangeView;
     }
 
     private void OnDisable()
     {
         UICRSceneDirector.OnRun -= OnRun;
+        UICRSceneDirector.OnChangeView -= OnChangeView;
     }
 
     private void OnRun()
     {
         sprintTimeLeft = sprintDuration;
+    }
+
+    private void OnChangeView()
+    {
+        CRPlayer.mInstance.ChangeObserverIndexAndCamera(CRPlayer.mInstance.m_CameraIndex + 1);
     }
 
     private void Update()

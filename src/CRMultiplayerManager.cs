@@ -987,7 +987,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
             }
         }
 
-        if (tmpPlayerList.Count < 1 && mEDoorOpenOrClose != 1)
+        if (tmpPlayerList.Count < 2 && mEDoorOpenOrClose != 1)
             return;
 
         if (myPlayerInfo.mId != string.Empty)
@@ -1086,9 +1086,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
     [RPC]
     public void TransOnlineMessageToObject(string[] peerIds, string gameObjectStr, string method, string param, bool reliably)
     {
-        string otherPlayerId = peerIds[0];
-
-        if (otherPlayerId == myPlayerInfo.mId)
+        if (Array.IndexOf(peerIds, myPlayerInfo.mId) >= 0)
         {
             GameObject go = GameObject.Find(gameObjectStr);
             go.SendMessage(method, param, SendMessageOptions.DontRequireReceiver);

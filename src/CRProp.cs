@@ -1,7 +1,7 @@
 /*
  * A prop in the world: a dropped weapon, food or armour, or a ladder slot. A prop lying on the
  * ground is picked up when the local player walks into it: the pickup goes to the server, which
- * removes it and gives it to the player.
+ * removes it and gives it to the player; the server's own player takes it at once.
  */
 using UnityEngine;
 
@@ -16,6 +16,10 @@ public class CRProp : MonoBehaviour
         if (m_Propstate == CRPropState.PropInGround && other.gameObject == CRPlayer.mInstance.gameObject)
         {
             m_Propstate = CRPropState.PropInPlayer;
+            if (CRMultiplayerManager.mInstance.myPlayerInfo.mServerOrClient == CRServerOrClient.Server)
+            {
+                CRPlayer.mInstance.PickUpOneProp(((int)m_Proptype).ToString());
+            }
             CRSynEvent.mInstance.GenPropDestroyEvent(this);
         }
     }

@@ -1,7 +1,8 @@
 /*
  * The match's game-over screen: it opens when the local robber dies (CRGameOverEvent) or when the
- * round's result is decided, and shows win or lose. Each frame it also takes the result the local
- * player's team has reached (CRMultiplayerManager.updateWinOrLoseState).
+ * round's result is decided, and shows win or lose; a death also hides the controls, which shows
+ * the Change view button. Each frame it also takes the result the local player's team has reached
+ * (CRMultiplayerManager.updateWinOrLoseState).
  */
 using UnityEngine;
 
@@ -30,6 +31,7 @@ public class UIMenuDirectorExt : MonoBehaviour
         Debug.Log("Game over: " + decision);
         gameOverPanel.SetActive(true);
         resultLabel.text = "You were killed!";
+        UICRSceneDirector.mInstance.SetControlPanelActive(false);
     }
 
     private void Update()

@@ -1,5 +1,5 @@
-// Jobs 27-34: the match, in local mode and online with the relay in-process and a second client
-// as the other player.
+// Jobs 27-34: the match, in local mode and online with the relay in-process and second and third
+// clients as the other players.
 using System;
 using System.Collections;
 using System.Linq;
@@ -9,12 +9,13 @@ using Xunit;
 
 public sealed class MatchTests : WithRelay
 {
-    private PhotonClient other;
-    private int otherId;
+    private PhotonClient other, third;
+    private int otherId, thirdId;
 
     public override void Dispose()
     {
         other?.Close();
+        third?.Close();
         base.Dispose();
     }
 
@@ -54,20 +55,34 @@ public sealed class MatchTests : WithRelay
         Sim.Run(0.1f);
     }
 
-    /// <summary>Online, after the election, with this player as the server.</summary>
+    /// <summary>A third player joins the room and plays in the match as a client.</summary>
+    private void BringThird()
+    {
+        third = new PhotonClient();
+        third.Connect("Third");
+        thirdId = (int)Next("welcome", client: third)["id"];
+        third.JoinRoom("Match");
+        Next("joined", client: third);
+        SendRecord(third, thirdId, "Third", CRServerOrClient.Client, new Vector3(-3, 0, 1));
+        Sim.WaitUntil(() => Manager.otherPlayersInfoList.Any(p => p.mId == thirdId.ToString()));
+        SendRecord(third, thirdId, "Third", CRServerOrClient.Client, new Vector3(-3, 0, 1));
+    }
+
+    /// <summary>Online with three players, after the election, with this player as the server.</summary>
     private void StartOnlineAsServer()
     {
         StartOnline();
+        BringThird();
         Sim.WaitUntil(() => !Manager.mAutoSelectServer);
         Manager.SetServerPlayer(PhotonNetwork.player.ID.ToString());
     }
 
     /// <summary>The other player's next message of that kind (an RPC by its method name), the game running meanwhile.</summary>
-    private JsonObject Next(string op, string method = null, string forwarded = null)
+    private JsonObject Next(string op, string method = null, string forwarded = null, PhotonClient client = null)
     {
         for (int frame = 0; frame < 300; frame++)
         {
-            while (other.TryReceive(out JsonObject m))
+            while ((client ?? other).TryReceive(out JsonObject m))
                 if ((string)m["op"] == op && (method == null || (string)m["method"] == method)
                     && (forwarded == null || (string)PhotonClient.RpcArgs(m)[2] == forwarded)) return m;
             Engine.Step(1f / 30);
@@ -82,12 +97,17 @@ public sealed class MatchTests : WithRelay
     /// <summary>The other player's record, as its manager sends it every 0.2 s.</summary>
     private void SendOtherRecord(CRServerOrClient role, Vector3 position, CRActionStatus action = CRActionStatus.Walk, CRHandheldStatus held = CRHandheldStatus.Sword)
     {
-        CRPlayerInfo info = new CRPlayerInfo(otherId.ToString())
+        SendRecord(other, otherId, "Other", role, position, action, held);
+    }
+
+    private static void SendRecord(PhotonClient from, int id, string name, CRServerOrClient role, Vector3 position, CRActionStatus action = CRActionStatus.Walk, CRHandheldStatus held = CRHandheldStatus.Sword)
+    {
+        CRPlayerInfo info = new CRPlayerInfo(id.ToString())
         {
-            mNickName = "Other", mConnnectStatus = CRConnectStatus.InGame, mTeam = CRTeamType.Robber, mServerOrClient = role,
+            mNickName = name, mConnnectStatus = CRConnectStatus.InGame, mTeam = CRTeamType.Robber, mServerOrClient = role,
             mPosition = position, mActionStatus = action, mWeaponType = held,
         };
-        other.Rpc(1, "OtherPlayersInfoToLocation", "Others", new object[] { info.ParsePlayerInfoToString() });
+        from.Rpc(1, "OtherPlayersInfoToLocation", "Others", new object[] { info.ParsePlayerInfoToString() });
     }
 
     /// <summary>A message to one player through the manager's relay, as sendMessageToPeersAdapt sends it.</summary>
@@ -191,6 +211,24 @@ public sealed class MatchTests : WithRelay
     }
 
     [Fact]
+    public void ThreePlayersElectAServerAndAMessageToSeveralReachesEach()
+    {
+        StartOnline();
+        Sim.Run(1f);
+        Assert.True(Manager.mAutoSelectServer);
+        Assert.Equal(255, Manager.mEDoorOpenOrClose);
+        BringThird();
+        Sim.WaitUntil(() => !Manager.mAutoSelectServer);
+        Assert.Contains(Manager.serverPeerId, new[] { PhotonNetwork.player.ID.ToString(), otherId.ToString(), thirdId.ToString() });
+        float rest = Manager.mGameRoundTimeRest;
+        Sim.Run(2f);
+        Assert.True(Manager.mGameRoundTimeRest < rest - 1.5f);
+
+        other.Rpc(1, "TransOnlineMessageToObject", "Others", new object[] { new[] { thirdId.ToString(), PhotonNetwork.player.ID.ToString() }, "CRMultiplayerManager", "SetEntranceDoorOpenOrClose", "null", false });
+        Sim.WaitUntil(() => Manager.mEDoorOpenOrClose == 1);
+    }
+
+    [Fact]
     public void TheServerAppliesTheClientsEventsAndSendsThemInItsSnapshot()
     {
         StartOnlineAsServer();
@@ -220,6 +258,19 @@ public sealed class MatchTests : WithRelay
         Assert.Equal(new object[] { new[] { otherId.ToString() }, "ExampleCharacter", "PickUpOneProp", "20", false }, Forwarded("PickUpOneProp"));
         Sim.Run(0.1f);
         Assert.Single(world.props);
+    }
+
+    [Fact]
+    public void TheServersOwnPlayerPicksUpAProp()
+    {
+        StartOnlineAsServer();
+        SendToMe("CRMultiplayerManager", "OnPropCreateProcessStr", (int)CRPropType.PropFood1 + "@(5.0, 0.0, 5.0)@" + otherId);
+        CRGameInfo world = CRGameInfo.mInstance;
+        Sim.WaitUntil(() => world.props.Count == 1);
+        CRPlayer.mInstance.transform.position = new Vector3(5, 0, 5);
+        Sim.Run(0.1f);
+        Assert.Equal(1, CRPlayer.mInstance.m_STPropFoods[0].PropNum);
+        Assert.Empty(world.props);
     }
 
     [Fact]
@@ -372,7 +423,7 @@ public sealed class MatchTests : WithRelay
     }
 
     [Fact]
-    public void HudPotionsFoodAndSpectatorView()
+    public void HudPotionsAndFood()
     {
         StartLocal();
         Shell.Click("HUD/UsinPotion");
@@ -392,11 +443,38 @@ public sealed class MatchTests : WithRelay
         CRPlayer.mInstance.PickUpOneProp("21");
         Sim.Run(1.2f);
         Assert.Equal("1", Text("HUD/2/Count"));
+    }
 
-        UICRSceneDirector.mInstance.SetControlPanelActive(false);
+    [Fact]
+    public void ADeadRobbersChangeViewWatchesTheNextLivePlayer()
+    {
+        StartLocal();
+        foreach (string id in new[] { "42", "43" })
+        {
+            Shell.Send("CRMultiplayerManager onPeerConnected " + id);
+            CRPlayerInfo info = new CRPlayerInfo(id) { mConnnectStatus = CRConnectStatus.InGame, mTeam = CRTeamType.Robber, mPosition = new Vector3(int.Parse(id) - 40, 0, 0) };
+            Shell.Send("CRMultiplayerManager OtherPlayersInfoToLocation " + info.ParsePlayerInfoToString());
+        }
+        CRPlayer.mInstance.setBlood(0);
+        Sim.Run(2f);
         Assert.False(Sim.Shown("HUD/ControlPanel"));
-        Assert.True(Sim.Shown("HUD/ChangeView"));
         Assert.Contains("You are now in the Spectator Mode.", Manager.mMessageList);
+        Camera[] views = Manager.GetTmpPlayerInfoGameObjectList().Select(p => p.transform.Find("FollowCamera").GetComponent<Camera>()).ToArray();
+        Assert.Equal(new[] { true, false }, views.Select(v => v.enabled));
+        Shell.Click("HUD/ChangeView");
+        Assert.True(views[1].enabled);
+    }
+
+    [Fact]
+    public void TheRecordButtonRecordsInAMatchStartedByName()
+    {
+        StartLocal();
+        Sim.Run(1f);
+        Shell.Click("HUD/RecordToggle/RecordButton");
+        Sim.Run(1f);
+        Assert.True(Sim.Shown("HUD/RecordingText"));
+        Shell.Click("HUD/RecordToggle/RecordButton");
+        Assert.Contains("Video: recording stopped", Sim.output.ToString());
     }
 
     [Fact]

@@ -64,9 +64,11 @@ namespace UnityEngine
     public class CharacterController : Collider
     {
         public float height = 2f, radius = 0.5f;
+        public Vector3 center = Vector3.zero;
         public Vector3 velocity { get; private set; }
         public bool isGrounded { get; private set; }
 
+        protected override Vector3 LocalCenter { get { return center; } }
         protected override Vector3 LocalSize { get { return new Vector3(radius * 2, height, radius * 2); } }
 
         public CollisionFlags Move(Vector3 motion)
