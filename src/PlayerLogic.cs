@@ -2,8 +2,9 @@
  * The local player of the FreeRun matches, on "ExampleCharacter": blood, lives (PeopleNum), kills
  * and deaths, the gun in hand and what the player is doing. While JoyStickController holds the fire
  * status, the gun shoots from the fire point at its own rate: a bot it hits loses blood, another
- * player's avatar is sent the damage. Ammo and the gun's name go to NGUI. A dead player comes back
- * at a random position after rebirthDelay seconds while lives are left (always in LocalOnline).
+ * player's avatar is sent the damage and its copy of the hp lowered, so the shot that ends it
+ * counts the kill once. Ammo and the gun's name go to NGUI. A dead player comes back at a random
+ * position after rebirthDelay seconds while lives are left (always in LocalOnline).
  */
 using UnityEngine;
 
@@ -132,6 +133,7 @@ public class PlayerLogic : MonoBehaviour
                 }
             }
             other.OnDamaged(damages[w]);
+            other.pInfo.mHp -= damages[w];
         }
     }
 

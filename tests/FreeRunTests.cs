@@ -308,11 +308,13 @@ public sealed class FreeRunTests
 
         Face(avatar.transform.position);
         Shell.Touch(FireButton);
-        Sim.Run(0.1f);
+        Sim.Run(2f);
         Shell.Touch("");
         Assert.Equal(1, Player.killedNum);
-        Assert.EndsWith("Anna Kill Bob", CNRMultiplayerManager.mInstance.mMessageList.Last());
+        Assert.Single(CNRMultiplayerManager.mInstance.mMessageList, m => m.EndsWith("Anna Kill Bob"));
         Assert.Equal(1, CNRMultiplayerManager.mInstance.GetLocalMultiplayerKillData());
+        Sim.Run(0.1f);
+        Assert.Equal("Anna : Kill-1 | Dead-0", Text("InGameMenu-Local/Players/PlayerStatusLabel_1"));
 
         Shell.Send("ExampleCharacter PlayerDamageStrOnline 77@150");
         Assert.True(Player.bDied);
