@@ -42,31 +42,28 @@ public sealed class MatchTests : WithRelay
         Sim.WaitUntil(() => PhotonNetwork.room != null);
         Engine.LoadLevel("CRScene1_1");
         Sim.Run(0.1f);
-        other = new PhotonClient();
-        other.Connect("Other");
-        otherId = (int)Next("welcome")["id"];
-        other.JoinRoom("Match");
-        Next("joined");
-        SendOtherRecord(otherRole, new Vector3(x, 0, z));
-        Sim.WaitUntil(() => Manager.otherPlayersInfoList.Any(p => p.mId == otherId.ToString()));
-        SendOtherRecord(otherRole, new Vector3(x, 0, z));
-        Sim.WaitUntil(() => Manager.otherPlayersInfoList.Any(p => p.mNickName == "Other"));
+        other = Join("Other", otherRole, new Vector3(x, 0, z), out otherId);
         Shell.Click("LobbyPanel/WWStartButton");
         Sim.Run(0.1f);
     }
 
-    /// <summary>A third player joins the room and plays in the match as a client.</summary>
-    private void BringThird()
+    /// <summary>A player that joins the room and sends its record, in the match in that role, until this player lists it.</summary>
+    private PhotonClient Join(string name, CRServerOrClient role, Vector3 position, out int id)
     {
-        third = new PhotonClient();
-        third.Connect("Third");
-        thirdId = (int)Next("welcome", client: third)["id"];
-        third.JoinRoom("Match");
-        Next("joined", client: third);
-        SendRecord(third, thirdId, "Third", CRServerOrClient.Client, new Vector3(-3, 0, 1));
-        Sim.WaitUntil(() => Manager.otherPlayersInfoList.Any(p => p.mId == thirdId.ToString()));
-        SendRecord(third, thirdId, "Third", CRServerOrClient.Client, new Vector3(-3, 0, 1));
+        PhotonClient client = new PhotonClient();
+        client.Connect(name);
+        int joined = id = (int)Next("welcome", client: client)["id"];
+        client.JoinRoom("Match");
+        Next("joined", client: client);
+        SendRecord(client, id, name, role, position);
+        Sim.WaitUntil(() => Manager.otherPlayersInfoList.Any(p => p.mId == joined.ToString()));
+        SendRecord(client, id, name, role, position);
+        Sim.WaitUntil(() => Manager.otherPlayersInfoList.Any(p => p.mNickName == name));
+        return client;
     }
+
+    /// <summary>A third player in the match as a client.</summary>
+    private void BringThird() { third = Join("Third", CRServerOrClient.Client, new Vector3(-3, 0, 1), out thirdId); }
 
     /// <summary>Online with three players, after the election, with this player as the server.</summary>
     private void StartOnlineAsServer()
@@ -110,10 +107,10 @@ public sealed class MatchTests : WithRelay
         from.Rpc(1, "OtherPlayersInfoToLocation", "Others", new object[] { info.ParsePlayerInfoToString() });
     }
 
-    /// <summary>A message to one player through the manager's relay, as sendMessageToPeersAdapt sends it.</summary>
-    private void SendToMe(string target, string method, string param)
+    /// <summary>A message to this player (after any others listed) through the manager's relay, as sendMessageToPeersAdapt sends it.</summary>
+    private void SendToMe(string target, string method, string param, params string[] alsoTo)
     {
-        other.Rpc(1, "TransOnlineMessageToObject", "Others", new object[] { new[] { PhotonNetwork.player.ID.ToString() }, target, method, param, false });
+        other.Rpc(1, "TransOnlineMessageToObject", "Others", new object[] { alsoTo.Append(PhotonNetwork.player.ID.ToString()).ToArray(), target, method, param, false });
     }
 
     private GameObject Avatar() { return GameObject.Find("Robber(Clone)"); }
@@ -224,7 +221,7 @@ public sealed class MatchTests : WithRelay
         Sim.Run(2f);
         Assert.True(Manager.mGameRoundTimeRest < rest - 1.5f);
 
-        other.Rpc(1, "TransOnlineMessageToObject", "Others", new object[] { new[] { thirdId.ToString(), PhotonNetwork.player.ID.ToString() }, "CRMultiplayerManager", "SetEntranceDoorOpenOrClose", "null", false });
+        SendToMe("CRMultiplayerManager", "SetEntranceDoorOpenOrClose", "null", thirdId.ToString());
         Sim.WaitUntil(() => Manager.mEDoorOpenOrClose == 1);
     }
 
