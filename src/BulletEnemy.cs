@@ -129,7 +129,7 @@ public class BulletEnemy : MonoBehaviour {
 	{
 		int shootPower = getRandomDamage();
 
-		if (other.gameObject.tag =="Player"){
+		if (other.gameObject.tag =="Player" && theParent != "FriendTag"){
 			PlayerLogic.mInstance.PlayerDamage(shootPower);
 			Destroy(gameObject);
 		}else if (other.gameObject.tag =="EnemyTag"){

@@ -258,8 +258,12 @@ public class CNRMultiplayerManager : Photon.MonoBehaviour
 	[RPC]
 	public void TransMessageToObject(string[] peerIds, string gameObjectStr, string method, string param, bool reliably)
 	{
-		if (peerIds [0] == myPlayerInfo.mId) {
-			GameObject.Find (gameObjectStr).SendMessage (method, param, SendMessageOptions.DontRequireReceiver);
+		// Only the message this game sends to a peer is handed on, and only to an object that exists.
+		if (peerIds [0] == myPlayerInfo.mId && method == "PlayerDamageStrOnline") {
+			GameObject go = GameObject.Find (gameObjectStr);
+			if (go != null) {
+				go.SendMessage (method, param, SendMessageOptions.DontRequireReceiver);
+			}
 		}
 	}
 

@@ -10,6 +10,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 
 public class CRGameInfo : MonoBehaviour {
@@ -251,11 +252,11 @@ public class CRGameInfo : MonoBehaviour {
         }
         count = 0;
         // Each dropped prop becomes index&position&type&rotation using the Vector3 and Quaternion
-        // ToString text, for example "3&(1.0, 0.5, 2.0)&2&(0.0, 0.0, 0.0, 1.0)";
+        // ToString text with three decimals, for example "3&(1.000, 0.500, 2.000)&2&(0.000, 0.000, 0.000, 1.000)";
         // ParseStringToGameInfo cuts these apart at the parentheses and commas.
         for (count = 0; count < props.Count; count++)
         {
-            dropPropString += props[count].m_DynamicIndex.ToString() + '&' + props[count].transform.position.ToString() + '&' + ((int)props[count].m_Proptype).ToString() + '&' + props[count].transform.rotation.ToString();
+            dropPropString += props[count].m_DynamicIndex.ToString() + '&' + props[count].transform.position.ToString("F3") + '&' + ((int)props[count].m_Proptype).ToString() + '&' + props[count].transform.rotation.ToString("F3");
             if (count < props.Count-1)
             {
                 dropPropString += '_';
@@ -408,15 +409,16 @@ public class CRGameInfo : MonoBehaviour {
                 {
                     flag = true;
                     // Cutting at '(' and ')' and splitting on ',' turns "(1.0, 0.5, 2.0)" into
-                    // "1.0", " 0.5" and " 2.0"; float.Parse accepts the leading spaces.
+                    // "1.0", " 0.5" and " 2.0"; float.Parse accepts the leading spaces and reads
+                    // them in the invariant format, whatever the device's.
                     string[] valve = valveSplitStr[1].Split('(')[1].Split(')')[0].Split(',');
 
 
                     string[] valves = valveSplitStr[3].Split('(')[1].Split(')')[0].Split(',');
                     // The four parts come in ToString order x, y, z, w, which is also the
                     // constructor's parameter order.
-                    props[i].transform.rotation = new Quaternion(float.Parse(valves[0]), float.Parse(valves[1]), float.Parse(valves[2]), float.Parse(valves[3]));
-                    props[i].transform.position = new Vector3(float.Parse(valve[0]), float.Parse(valve[1]), float.Parse(valve[2]));
+                    props[i].transform.rotation = new Quaternion(float.Parse(valves[0], CultureInfo.InvariantCulture), float.Parse(valves[1], CultureInfo.InvariantCulture), float.Parse(valves[2], CultureInfo.InvariantCulture), float.Parse(valves[3], CultureInfo.InvariantCulture));
+                    props[i].transform.position = new Vector3(float.Parse(valve[0], CultureInfo.InvariantCulture), float.Parse(valve[1], CultureInfo.InvariantCulture), float.Parse(valve[2], CultureInfo.InvariantCulture));
 
            
                     break;
@@ -429,7 +431,7 @@ public class CRGameInfo : MonoBehaviour {
                 // A new prop is placed at the stored position with identity rotation; field 2
                 // chooses the prefab.
                 string[] valve = valveSplitStr[1].Split('(')[1].Split(')')[0].Split(',');
-                Vector3 v = new Vector3(float.Parse(valve[0]), float.Parse(valve[1]), float.Parse(valve[2]));
+                Vector3 v = new Vector3(float.Parse(valve[0], CultureInfo.InvariantCulture), float.Parse(valve[1], CultureInfo.InvariantCulture), float.Parse(valve[2], CultureInfo.InvariantCulture));
                 CRPropType proptype = (CRPropType)int.Parse(valveSplitStr[2]);
 
 

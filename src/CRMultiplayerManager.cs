@@ -4,6 +4,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System;
 using System.Text;
+using System.Globalization;
 
 
 
@@ -274,7 +275,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
             string[] peerIds = new string[1];
             peerIds[0] = serverPeerId;
             if (serverPeerId != "null")
-                this.sendMessageToPeersAdapt(peerIds, gameObject.name, "OnPropCreateProcessStr", ((int)prop.m_Proptype)+ "@"+ prop.transform.position+ "@" + myPlayerInfo.mId, false);
+                this.sendMessageToPeersAdapt(peerIds, gameObject.name, "OnPropCreateProcessStr", ((int)prop.m_Proptype)+ "@"+ prop.transform.position.ToString("F3")+ "@" + myPlayerInfo.mId, false);
             
             Destroy(prop.gameObject);
         }
@@ -292,7 +293,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
         CRPropType pType = (CRPropType)int.Parse(strArray[0]);
 
         string[] posArray = strArray[1].Split('(')[1].Split(')')[0].Split(',');
-        Vector3 pos = new Vector3(float.Parse(posArray[0]), float.Parse(posArray[1]), float.Parse(posArray[2]));
+        Vector3 pos = new Vector3(float.Parse(posArray[0], CultureInfo.InvariantCulture), float.Parse(posArray[1], CultureInfo.InvariantCulture), float.Parse(posArray[2], CultureInfo.InvariantCulture));
 
         this.OnPropCreateProcess(myGameInfo.CreateAPropObj(pType, pos));
     }
@@ -1083,13 +1084,21 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
         photonView.RPC("TransOnlineMessageToObject", PhotonTargets.Others, peerIds, gameObjectStr, method, param, reliably);
     }
 
+    private static readonly string[] PeerMessages = { "OnValveEnableProcessStr", "OnValveKnockProcessStr", "OnLadderEnableProcessStr",
+        "OnPropBoxOpenProcessStr", "OnPropCreateProcessStr", "OnPropDestroyRequestStr", "PickUpOneProp", "SetEntranceDoorOpenOrClose",
+        "SetServerPlayer", "DamageToPlayerStrOnline" };
+
     [RPC]
     public void TransOnlineMessageToObject(string[] peerIds, string gameObjectStr, string method, string param, bool reliably)
     {
-        if (Array.IndexOf(peerIds, myPlayerInfo.mId) >= 0)
+        // Only the messages this game sends to peers are handed on, and only to an object that exists.
+        if (Array.IndexOf(peerIds, myPlayerInfo.mId) >= 0 && Array.IndexOf(PeerMessages, method) >= 0)
         {
             GameObject go = GameObject.Find(gameObjectStr);
-            go.SendMessage(method, param, SendMessageOptions.DontRequireReceiver);
+            if (go != null)
+            {
+                go.SendMessage(method, param, SendMessageOptions.DontRequireReceiver);
+            }
         }
     }
 

@@ -648,8 +648,11 @@ public class CRPlayer : MonoBehaviour {
 		
 		for(int i = 0; i < this.m_LivePlayerGameObjectList.Count; ++i){
 			if(i != index){
-				// The other players' health bars turn to face the watched player's camera.
+				// The other players' health bars turn to face the watched player's camera, and their
+				// cameras and listeners go off.
 				this.m_LivePlayerGameObjectList[i].transform.Find("BloodBar").GetComponent<CRBloodBar>().looktTarget = m_LivePlayerGameObjectList[index].transform.Find("FollowCamera");
+				this.m_LivePlayerGameObjectList[i].transform.Find("FollowCamera").GetComponent<Camera>().enabled = false;
+				this.m_LivePlayerGameObjectList[i].transform.Find("FollowCamera").GetComponent<AudioListener>().enabled = false;
 			}
 		}
 		UICRSceneDirector.mInstance.SetControlPanelActive(false);

@@ -40,7 +40,7 @@ public class CRPlayerInfo : MonoBehaviour
     public string ParsePlayerInfoToString()
     {
         return string.Join("_", mId, mNickName, (int)mConnnectStatus, (int)mTeam, (int)mStatus, (int)mServerOrClient, mWinOrLose,
-            mGameRoundTime.ToString("R", CultureInfo.InvariantCulture), mPosition, mBodyRotation, mHp, (int)mWeaponType,
+            mGameRoundTime.ToString("R", CultureInfo.InvariantCulture), mPosition.ToString("F3"), mBodyRotation.ToString("F3"), mHp, (int)mWeaponType,
             (int)mActionStatus, (int)mThemeType, mSkinName, (int)mTeamLogo);
     }
 

@@ -340,14 +340,14 @@ public class enemyLogic : MonoBehaviour {
 		if ("EnemyTag" == transform.tag)
 		{
 			GameObject[] teams =  GameObject.FindGameObjectsWithTag("FriendTag");
-			// If the opposing team is empty, Range(0,0) returns 0 and reading teams[0] throws.
+			// If the opposing team is empty, the unit is left with no target.
 			int i = UnityEngine.Random.Range(0,teams.Length);
-			target = teams[i].transform.Find("TargetPosition");
+			target = teams.Length > 0 ? teams[i].transform.Find("TargetPosition") : null;
 		}else if ("FriendTag" == transform.tag)
 		{
 			GameObject[] teams =  GameObject.FindGameObjectsWithTag("EnemyTag");
 			int i = UnityEngine.Random.Range(0,teams.Length);
-			target = teams[i].transform.Find("TargetPosition");
+			target = teams.Length > 0 ? teams[i].transform.Find("TargetPosition") : null;
 		}
 	}
 
@@ -376,7 +376,8 @@ public class enemyLogic : MonoBehaviour {
 
 	/// <summary>
 	/// Turns intRandomNum into the chosen opponent's TargetPosition child. If the index is out of
-	/// range because that team has shrunk, it redraws once and tries again.
+	/// range because that team has shrunk, it redraws once and tries again; an empty team leaves no
+	/// target.
 	/// </summary>
 	public void RefreshTeamTarget()
 	{
@@ -399,7 +400,7 @@ public class enemyLogic : MonoBehaviour {
 						target = GameObject.Find("ExampleCharacter/PlayerPosition").GetComponent<Transform>();
 					}else
 					{
-						target = teams[intRandomNum].transform.Find("TargetPosition");
+						target = teams.Length > 0 ? teams[intRandomNum].transform.Find("TargetPosition") : null;
 					}
 					
 				}
@@ -417,7 +418,7 @@ public class enemyLogic : MonoBehaviour {
 				target = teams[intRandomNum].transform.Find("TargetPosition");
 			}catch(Exception e){
 				setEnemyRandomNum();
-				target = teams[intRandomNum].transform.Find("TargetPosition");
+				target = teams.Length > 0 ? teams[intRandomNum].transform.Find("TargetPosition") : null;
 			}
 
 		}

@@ -30,7 +30,7 @@ public class EveryplayController : MonoBehaviour {
         Everyplay.UploadDidComplete += UploadDidComplete;
     }
 
-    void Destroy() {
+    void OnDestroy() {
         Everyplay.FaceCamRecordingPermission -= CheckFaceCamRecordingPermission;
         Everyplay.RecordingStarted -= RecordingStarted;
         Everyplay.RecordingStopped -= RecordingStopped;

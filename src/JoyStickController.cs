@@ -195,9 +195,9 @@ public class JoyStickController : MonoBehaviour
 			
 			if (!charactercontroller.isGrounded)
 			{
-				// When the player is airborne, the whole gravity vector is added to this frame's
+				// When the player is airborne, gravity scaled by frame time is added to this frame's
 				// displacement.
-				moveDirection += Physics.gravity;
+				moveDirection += Physics.gravity * Time.deltaTime;
 			}
 			
 			charactercontroller.Move(moveDirection);

@@ -37,7 +37,7 @@ public class LobbyDataReader : Photon.MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// Each named child must exist: if Find returns null, the GetComponent call on it throws.
-		if(mData == DataName.PlayerList || mData == DataName.PlayerListInGame){
+		if(mData == DataName.PlayerList || mData == DataName.PlayerListInGame || mData == DataName.WWPlayerList){
 			for (int i = 0; i < mPlayersStatus.Length; i++) {
 				// Child names are 1-based, so slot 0 reads PlayerStatusLabel_1 and slot 19 reads
 				// PlayerStatusLabel_20.

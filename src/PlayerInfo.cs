@@ -1,9 +1,11 @@
 /*
  * Holds one player's synced state and turns it to and from a text record of 18 fields separated by
  * underscores. PlayerInfoToString writes the fields in a fixed order, and StringToPlayerInfo reads
- * them back by position. Vectors and quaternions travel as their ToString text and are read back
- * by ParseTuple. Any malformed record yields null rather than a half-filled object.
+ * them back by position. Vectors and quaternions travel as their ToString text with three decimals
+ * and are read back by ParseTuple, whatever the device's number format. Any malformed record
+ * yields null rather than a half-filled object.
  */
+using System.Globalization;
 using UnityEngine;
 
 public class PlayerInfo{
@@ -44,9 +46,9 @@ public class PlayerInfo{
 		// gun rotation, 6 id, 7 team, 8 connect status, 9 nickname, 10 fire point, 11 kills, 12
 		// deaths, 13 round time, 14-17 gun levels. An underscore inside the id or nickname would
 		// change the field count.
-		str += info.mHp.ToString()+'_'+((int)info.mWeaponType).ToString()+'_'+((int)info.mStatus).ToString()+'_'+info.mPosition.ToString()+'_'+info.mBodyRotation.ToString()
-			+'_'+info.mGunRotation.ToString()+'_'+info.mId+'_'+((int)info.mTeam).ToString()+'_'+((int)info.mConnnectStatus).ToString()+'_'+info.mNickName+'_'+info.mFirePointPos.ToString()
-			+'_'+info.mKillNum.ToString()+'_'+info.mDeadNum.ToString()+'_'+info.mGameRoundTime.ToString()
+		str += info.mHp.ToString()+'_'+((int)info.mWeaponType).ToString()+'_'+((int)info.mStatus).ToString()+'_'+info.mPosition.ToString("F3")+'_'+info.mBodyRotation.ToString("F3")
+			+'_'+info.mGunRotation.ToString("F3")+'_'+info.mId+'_'+((int)info.mTeam).ToString()+'_'+((int)info.mConnnectStatus).ToString()+'_'+info.mNickName+'_'+info.mFirePointPos.ToString("F3")
+			+'_'+info.mKillNum.ToString()+'_'+info.mDeadNum.ToString()+'_'+info.mGameRoundTime.ToString(CultureInfo.InvariantCulture)
 			+'_'+info.mGunLv_MP5KA4.ToString()+'_'+info.mGunLv_STW25.ToString()+'_'+info.mGunLv_Deagle.ToString()+'_'+info.mGunLv_M87T.ToString(); 
 		return str;
 	}
@@ -64,7 +66,7 @@ public class PlayerInfo{
 		if (!int.TryParse(strTab[0], out hp) || !int.TryParse(strTab[1], out weaponType) || !int.TryParse(strTab[2], out status)
 			|| !int.TryParse(strTab[7], out team) || !int.TryParse(strTab[8], out connectStatus)
 			|| !int.TryParse(strTab[11], out killNum) || !int.TryParse(strTab[12], out deadNum)
-			|| !float.TryParse(strTab[13], out gameRoundTime)
+			|| !float.TryParse(strTab[13], NumberStyles.Float, CultureInfo.InvariantCulture, out gameRoundTime)
 			|| !int.TryParse(strTab[14], out lvMP5KA4) || !int.TryParse(strTab[15], out lvSTW25)
 			|| !int.TryParse(strTab[16], out lvDeagle) || !int.TryParse(strTab[17], out lvM87T))
 		{
@@ -118,7 +120,7 @@ public class PlayerInfo{
 		float[] values = new float[count];
 		for (int i = 0; i < count; i++)
 		{
-			if (!float.TryParse(partTab[i], out values[i]))
+			if (!float.TryParse(partTab[i], NumberStyles.Float, CultureInfo.InvariantCulture, out values[i]))
 			{
 				return null;
 			}

@@ -145,10 +145,10 @@ public partial class UICRSceneDirector : MonoBehaviour {
         else
         {
             originTime = 0.0f;
-            openPotionBtn.GetComponent<UIImageButton>().isEnabled = false;
+            openPotionBtn.GetComponent<UIImageButton>().isEnabled = true;
             usingPotionFrontSprite.alpha = 0.0f ;
             
-            canUsingSprintPotion = true;
+            canUsingSprintPotion = false;
         }
     }
     #endregion
@@ -340,7 +340,10 @@ public partial class UICRSceneDirector : MonoBehaviour {
         if (changeViewBtn != null)
         {
             changeViewBtn.gameObject.SetActive(!bTemp);
-            CRMultiplayerManager.mInstance.mMessageList.Add("You are now in the Spectator Mode.");
+            if (!bTemp)
+            {
+                CRMultiplayerManager.mInstance.mMessageList.Add("You are now in the Spectator Mode.");
+            }
         }
         else
         {

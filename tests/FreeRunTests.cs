@@ -1,6 +1,7 @@
 // Jobs 35-36: the FreeRun bot matches (FreeRun kill, FreeRun2 team) and the local online match
 // (FreeRun3) with another player arriving through the local plug-in's callbacks.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -38,7 +39,9 @@ public sealed class FreeRunTests
     public void APlayerSteersWithTheStickAndShootsABotDownForACoinAndAKill()
     {
         Sim.Start("FreeRun");
+        Player.transform.position = new Vector3(0, 3, 0);
         Sim.Run(0.1f);
+        Assert.Equal(2.02f, Player.transform.position.y, 2);
         Shell.Stick("0 1");
         Sim.Run(1);
         Assert.Equal(PlayerStatus.walk, Player.mStatus);
@@ -300,6 +303,16 @@ public sealed class FreeRunTests
         Assert.NotNull(avatar);
         Assert.Equal("Bob : Kill-0 | Dead-0", Text("InGameMenu-Local/Players/PlayerStatusLabel_11"));
         Assert.Equal("Anna : Kill-0 | Dead-0", Text("InGameMenu-Local/Players/PlayerStatusLabel_1"));
+        GameObject wwList = new GameObject("WWPlayerList");
+        wwList.AddComponent<LobbyDataReader>().mData = LobbyDataReader.DataName.WWPlayerList;
+        for (int i = 1; i <= 20; i++) new GameObject("PlayerStatusLabel_" + i).AddComponent<UILabel>().transform.parent = wwList.transform;
+        Sim.Run(0.1f);
+        Assert.Equal("Bob : Kill-0 | Dead-0", Text("WWPlayerList/PlayerStatusLabel_11"));
+
+        CNRMultiplayerManager manager = CNRMultiplayerManager.mInstance;
+        manager.TransMessageToObject(new[] { manager.myPlayerInfo.mId }, "Nowhere", "PlayerDamageStrOnline", "77@150", false);
+        manager.TransMessageToObject(new[] { manager.myPlayerInfo.mId }, "CNRMultiplayerManager", "onPeerConnected", "88", false);
+        Assert.DoesNotContain(manager.otherPlayersInfoList, p => p.mId == "88");
 
         Shell.Type("InGameMenu-Local/ChatInput hello");
         Shell.Click("InGameMenu-Local/Send");
@@ -366,7 +379,7 @@ public sealed class FreeRunTests
         PlayerInfo info = new PlayerInfo("p7", "Zed")
         {
             mHp = 55, mWeaponType = WeaponType.RPG, mStatus = PlayerStatus.fire, mPosition = new Vector3(1, 2, -3),
-            mBodyRotation = new Quaternion(0, 0.5f, 0, 0.9f), mTeam = TeamType.Cop, mConnnectStatus = ConnectStatus.InGame,
+            mBodyRotation = new Quaternion(0, 0.383f, 0, 0.924f), mTeam = TeamType.Cop, mConnnectStatus = ConnectStatus.InGame,
             mKillNum = 4, mDeadNum = 2, mGameRoundTime = 12.5f, mGunLv_M87T = 3,
         };
         string record = PlayerInfo.PlayerInfoToString(info);
@@ -374,9 +387,13 @@ public sealed class FreeRunTests
         Assert.Equal(record, PlayerInfo.PlayerInfoToString(back));
         Assert.Equal(WeaponType.RPG, back.mWeaponType);
         Assert.Equal(new Vector3(1, 2, -3), back.mPosition);
+        Assert.Equal(0.383f, back.mBodyRotation.y, 3);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Assert.Equal(new Vector3(1, 2, -3), PlayerInfo.StringToPlayerInfo(record).mPosition); }
+        finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
 
         Assert.Null(PlayerInfo.StringToPlayerInfo(record.Replace("Zed", "Z_d")));
-        Assert.Null(PlayerInfo.StringToPlayerInfo(record.Replace("(1.0, 2.0, -3.0)", "(1.0, 2.0)")));
+        Assert.Null(PlayerInfo.StringToPlayerInfo(record.Replace("(1.000, 2.000, -3.000)", "(1.000, 2.000)")));
         Assert.Null(PlayerInfo.StringToPlayerInfo(record.Replace("_12.5_", "_x_")));
     }
 

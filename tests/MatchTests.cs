@@ -2,6 +2,7 @@
 // clients as the other players.
 using System;
 using System.Collections;
+using System.Globalization;
 using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
@@ -192,7 +193,9 @@ public sealed class MatchTests : WithRelay
         string snapshot = world.ParseGameInfoToString().Replace("0&1@", "1&1@");
         snapshot = snapshot.Substring(0, snapshot.LastIndexOf('@', snapshot.LastIndexOf('@') - 1)) + "@7&(1.0, 0.0, 2.0)&2&(0.0, 0.0, 0.0, 1.0)@8";
         other.Rpc(1, "ServerGameInfoToLocation", "Others", new object[] { snapshot });
-        Sim.WaitUntil(() => world.props.Count == 1);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Sim.WaitUntil(() => world.props.Count == 1); }
+        finally { CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; }
         Assert.Equal(CRDoorValveState.DoorValveUp, world.staticValves[0].m_Doorvalvestate);
         Assert.Equal(CRPropType.PropSword, world.props[0].m_Proptype);
         Assert.Equal(new Vector3(1, 0, 2), world.props[0].transform.position);
@@ -221,8 +224,11 @@ public sealed class MatchTests : WithRelay
         Sim.Run(2f);
         Assert.True(Manager.mGameRoundTimeRest < rest - 1.5f);
 
+        SendToMe("Nowhere", "SetEntranceDoorOpenOrClose", "null");
+        SendToMe("CRMultiplayerManager", "onPeerConnected", "99");
         SendToMe("CRMultiplayerManager", "SetEntranceDoorOpenOrClose", "null", thirdId.ToString());
         Sim.WaitUntil(() => Manager.mEDoorOpenOrClose == 1);
+        Assert.DoesNotContain(Manager.otherPlayersInfoList, p => p.mId == "99");
     }
 
     [Fact]
@@ -432,6 +438,9 @@ public sealed class MatchTests : WithRelay
         Assert.Contains("Sound: potion_use", Sim.output.ToString());
         Sim.Run(1.1f);
         Assert.False(Sim.Shown("HUD/OpenPotionFirstTip"));
+        Sim.Run(300f);
+        Shell.Click("HUD/UsinPotion");
+        Assert.True(Sim.Shown("HUD/OpenPotionFirstTip"));
         PlayerPrefs.SetInt("SprintPotionNum", 0);
         Shell.Click("HUD/OpenOnePotion");
         Assert.True(Sim.Shown("HUD/NoPotionTip"));

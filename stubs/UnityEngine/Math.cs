@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine (UnityEngine): vectors and rotations. Vectors print with one
-// decimal, "(1.0, 2.0, 3.0)", as Unity's do; the scripts send that text and parse it back.
+// decimal, "(1.0, 2.0, 3.0)", as Unity's do, or each number in a format given ("F3"); the
+// scripts send that text and parse it back.
 using System;
 using System.Globalization;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -31,7 +33,8 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return other is Vector3 v && v == this; }
         public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z); }
+        public override string ToString() { return ToString("F1"); }
+        public string ToString(string format) { return "(" + string.Join(", ", new[] { x, y, z }.Select(v => v.ToString(format, CultureInfo.InvariantCulture))) + ")"; }
 
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
@@ -113,6 +116,7 @@ namespace UnityEngine
 
         private static float Degrees(float radians) { return ((float)(radians * 180 / Math.PI) + 360f) % 360f; }
 
-        public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w); }
+        public override string ToString() { return ToString("F1"); }
+        public string ToString(string format) { return "(" + string.Join(", ", new[] { x, y, z, w }.Select(v => v.ToString(format, CultureInfo.InvariantCulture))) + ")"; }
     }
 }
