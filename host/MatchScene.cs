@@ -216,7 +216,7 @@ public static partial class Scenes
     }
 
     /// <summary>A label a lobby data reader (field mData) fills; the player lists have their twenty rows.</summary>
-    private static UILabel DataLabel<TReader>(string name, GameObject parent, System.Enum data) where TReader : MonoBehaviour
+    public static UILabel DataLabel<TReader>(string name, GameObject parent, System.Enum data) where TReader : MonoBehaviour
     {
         UILabel label = Label(name, parent, "");
         typeof(TReader).GetField("mData").SetValue(label.gameObject.AddComponent<TReader>(), data);

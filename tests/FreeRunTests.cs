@@ -303,9 +303,7 @@ public sealed class FreeRunTests
         Assert.NotNull(avatar);
         Assert.Equal("Bob : Kill-0 | Dead-0", Text("InGameMenu-Local/Players/PlayerStatusLabel_11"));
         Assert.Equal("Anna : Kill-0 | Dead-0", Text("InGameMenu-Local/Players/PlayerStatusLabel_1"));
-        GameObject wwList = new GameObject("WWPlayerList");
-        wwList.AddComponent<LobbyDataReader>().mData = LobbyDataReader.DataName.WWPlayerList;
-        for (int i = 1; i <= 20; i++) new GameObject("PlayerStatusLabel_" + i).AddComponent<UILabel>().transform.parent = wwList.transform;
+        Scenes.DataLabel<LobbyDataReader>("WWPlayerList", null, LobbyDataReader.DataName.WWPlayerList);
         Sim.Run(0.1f);
         Assert.Equal("Bob : Kill-0 | Dead-0", Text("WWPlayerList/PlayerStatusLabel_11"));
 
