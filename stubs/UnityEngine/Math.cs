@@ -34,7 +34,10 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Vector3 v && v == this; }
         public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2; }
         public override string ToString() { return ToString("F1"); }
-        public string ToString(string format) { return "(" + string.Join(", ", new[] { x, y, z }.Select(v => v.ToString(format, CultureInfo.InvariantCulture))) + ")"; }
+        public string ToString(string format) { return Parts(format, x, y, z); }
+
+        /// <summary>The numbers in the format given, as "(a, b, ...)"; Quaternion prints through it too.</summary>
+        internal static string Parts(string format, params float[] parts) { return "(" + string.Join(", ", parts.Select(v => v.ToString(format, CultureInfo.InvariantCulture))) + ")"; }
 
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
@@ -117,6 +120,6 @@ namespace UnityEngine
         private static float Degrees(float radians) { return ((float)(radians * 180 / Math.PI) + 360f) % 360f; }
 
         public override string ToString() { return ToString("F1"); }
-        public string ToString(string format) { return "(" + string.Join(", ", new[] { x, y, z, w }.Select(v => v.ToString(format, CultureInfo.InvariantCulture))) + ")"; }
+        public string ToString(string format) { return Vector3.Parts(format, x, y, z, w); }
     }
 }
