@@ -14,7 +14,7 @@ public class CNRMultiplayerManager : Photon.MonoBehaviour
 	public static CNRMultiplayerManager mInstance;
 	//Player buffers
 	/// <summary>
-	/// The MA x_ PLAYE r_ NUM.
+	/// The max player number.
 	/// </summary>
 	public const int MAX_PLAYER_NUM = 20;
 
@@ -34,7 +34,7 @@ public class CNRMultiplayerManager : Photon.MonoBehaviour
 	public bool isPhotonConnected = true;
 
 	/// <summary>
-	/// The TI m eo uc ON.
+	/// The time out count.
 	/// </summary>
 	public const int TIME_OUT_COUNT = 300;// 500 for test ,you can define 500-1000. 人物超时计数.定时统计超时
 
@@ -86,13 +86,13 @@ public class CNRMultiplayerManager : Photon.MonoBehaviour
 	/// <summary>
 	/// The m game round time rest.
 	/// </summary>
-	public float mGameRoundTimeRest = 600;
+	public float mGameRoundTimeRest = MAX_GAME_ROUND_TIME;
 	/// <summary>
 	/// The m game round time start.
 	/// </summary>
 	public float mGameRoundTimeStart = 0;
 	/// <summary>
-	/// The MA x_ GAM e_ ROUN d_ TIME.
+	/// The max game round time.
 	/// </summary>
 	public const float MAX_GAME_ROUND_TIME = 600;
 
@@ -642,15 +642,15 @@ public class CNRMultiplayerManager : Photon.MonoBehaviour
 		} else {
 			myPlayerInfo.mGameRoundTime = Time.time - mGameRoundTimeStart;
 		}
-		float tt = 0;
+		float largestTime = 0;
 		for ( int i = 0; i < MAX_PLAYER_NUM; i ++ ) {
-			tt = Mathf.Max( tt, otherPlayersInfoList[i].mGameRoundTime );
+			largestTime = Mathf.Max( largestTime, otherPlayersInfoList[i].mGameRoundTime );
 		}
-		tt = Mathf.Max( tt, myPlayerInfo.mGameRoundTime );
+		largestTime = Mathf.Max( largestTime, myPlayerInfo.mGameRoundTime );
 
-		mGameRoundTimeRest  = MAX_GAME_ROUND_TIME - tt ;
+		mGameRoundTimeRest  = MAX_GAME_ROUND_TIME - largestTime ;
 		
-		myPlayerInfo.mGameRoundTime = tt;
+		myPlayerInfo.mGameRoundTime = largestTime;
 		
 		if (mGameRoundTimeRest <= 0) {
 			mGameRoundTimeRest = 0;

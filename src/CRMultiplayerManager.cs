@@ -505,7 +505,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
     {
         if (multiplayerMode == CRMultiMode.LocalMultiPlayer)
         {
-            myPlayerInfo = this.myPlayerObj.GetComponent<CRPlayerInfo>() as CRPlayerInfo;
+            myPlayerInfo = this.myPlayerObj.GetComponent<CRPlayerInfo>();
             myPlayerInfo.mConnnectStatus = CRConnectStatus.Ready;
             myPlayerInfo.mNickName = UserDataController.GetMyNickName();
             myPlayerInfo.mSkinName = GrowthManagerKit.GetCurSettedSkinInfo().mName;
@@ -514,7 +514,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
 
         if (multiplayerMode == CRMultiMode.PhotonCloudOnline)
         {
-            myPlayerInfo = this.myPlayerObj.GetComponent<CRPlayerInfo>() as CRPlayerInfo;
+            myPlayerInfo = this.myPlayerObj.GetComponent<CRPlayerInfo>();
             myPlayerInfo.mConnnectStatus = CRConnectStatus.Ready;
             myPlayerInfo.mNickName = UserDataController.GetMyNickName();
             myPlayerInfo.mId = PhotonNetwork.player.ID.ToString();
@@ -705,17 +705,15 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
                 myPlayerInfo.mGameRoundTime = Time.time - mGameRoundTimeStart;
             }
 
-            float smallestt = 0.0f;
+            float largestTime = 0.0f;
             for (int i = 0; i < CR_MAX_PLAYER_NUM; ++i)
             {
-                {
-                    smallestt = Mathf.Max(smallestt, otherPlayersInfoList[i].mGameRoundTime);
-                }
+                largestTime = Mathf.Max(largestTime, otherPlayersInfoList[i].mGameRoundTime);
             }
-            smallestt = Mathf.Max(smallestt, myPlayerInfo.mGameRoundTime);
+            largestTime = Mathf.Max(largestTime, myPlayerInfo.mGameRoundTime);
 
-            mGameRoundTimeRest = CR_MAX_GAME_ROUND_TIME - smallestt;
-            myPlayerInfo.mGameRoundTime = smallestt;
+            mGameRoundTimeRest = CR_MAX_GAME_ROUND_TIME - largestTime;
+            myPlayerInfo.mGameRoundTime = largestTime;
             if (mGameRoundTimeRest <= 0.0f)
             {
                 mGameRoundTimeRest = 0.0f;
@@ -785,11 +783,11 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
         {
             if (strwinorlose == "win")
             {
-                this.myPlayerInfo.mWinOrLose = 0;
+                this.myPlayerInfo.mWinOrLose = CR_WIN_OR_LOSE.WIN;
             }
             else if (strwinorlose == "lose")
             {
-                this.myPlayerInfo.mWinOrLose = 1;
+                this.myPlayerInfo.mWinOrLose = CR_WIN_OR_LOSE.LOSE;
             }
             this.myPlayerInfo.mConnnectStatus = CRConnectStatus.EndGame;
         }
@@ -802,11 +800,11 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
         {
             if (strwinorlose == "win")
             {
-                this.myPlayerInfo.mWinOrLose = 0;
+                this.myPlayerInfo.mWinOrLose = CR_WIN_OR_LOSE.WIN;
             }
             else if (strwinorlose == "lose")
             {
-                this.myPlayerInfo.mWinOrLose = 1;
+                this.myPlayerInfo.mWinOrLose = CR_WIN_OR_LOSE.LOSE;
             }
             this.myPlayerInfo.mConnnectStatus = CRConnectStatus.EndGame;
         }
@@ -827,9 +825,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
         string[] tpeers = new string[peerIds.Count];
         peerIds.CopyTo(tpeers);
 
-        {
-            this.sendMessageToPeersAdapt(tpeers, gameObject.name, "SetEntranceDoorOpenOrClose", "null", false);
-        }
+        this.sendMessageToPeersAdapt(tpeers, gameObject.name, "SetEntranceDoorOpenOrClose", "null", false);
 
         this.mEDoorOpenOrClose = 1;
     }
@@ -1163,9 +1159,7 @@ public class CRMultiplayerManager : Photon.MonoBehaviour
         this.SynGameRoundTimeLocal();
 
         //adapt for local multiplayer----------------------------
-        {
-            this.UpdateOtherPlayersObject();
-        }
+        this.UpdateOtherPlayersObject();
 
         this.GameCheckAllIsGameEnd();
     }

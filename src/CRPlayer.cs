@@ -445,14 +445,14 @@ public class CRPlayer : MonoBehaviour {
 			if(lastFallTime < 0){
 				lastFallTime = Time.time;
 			}else{
-				float diestance = Time.time - lastFallTime;
-				if(diestance > 0.5){
-					float bloodVaule = diestance / 7;
+				float airTime = Time.time - lastFallTime;
+				if(airTime > 0.5){
+					float bloodValue = airTime / 7;
 					// Fall damage is 110 per 7 seconds of airtime, truncated. Example: a 1.4 s
 					// fall gives 1.4/7 = 0.2, so 110*0.2 = 22 health lost. Falls of 0.5 s or less
 					// cost nothing. The result is not floored here; the Update pass clamps health
 					// to 0 afterwards.
-					m_Blood -= (int)(110*bloodVaule);
+					m_Blood -= (int)(110*bloodValue);
 					audio.PlayOneShot(BeAttackedAudio);
 					RunBloodScreenShow();
 				}
@@ -491,8 +491,7 @@ public class CRPlayer : MonoBehaviour {
 							this.m_Propslist.Add(this.m_STProps[i]);
 						}
 					}else{
-						int k = 0;
-						for(int count = this.m_Propslist.Count; k < count; ++k){
+						for(int k = 0; k < this.m_Propslist.Count; ++k){
 							if(this.m_STProps[i].PropIconName == this.m_Propslist[k].PropIconName){
 								this.m_Propslist.RemoveAt(k);
 								break;
@@ -838,14 +837,14 @@ public class CRPlayer : MonoBehaviour {
 	}
 
 	private void InitWeaponProps(){
-		for(int j2 = 0,j = WeaponPropTypes.Length; j2< j; j2++)
+		for(int i = 0; i < WeaponPropTypes.Length; ++i)
 		{
-			m_STProps[j2].proptype = WeaponPropTypes[j2];
+			m_STProps[i].proptype = WeaponPropTypes[i];
 			// Only the first slot, the hand, starts with a count of 1. All other weapons start
 			// empty.
-			m_STProps[j2].PropNum = (j2==0?1:0);
-			m_STProps[j2].PropIconName = WeaponIconNames[j2];
-			m_STProps[j2].PropSelected = false;
+			m_STProps[i].PropNum = (i==0?1:0);
+			m_STProps[i].PropIconName = WeaponIconNames[i];
+			m_STProps[i].PropSelected = false;
 		}
 	}
 
@@ -858,12 +857,12 @@ public class CRPlayer : MonoBehaviour {
 			}
 		}
 		
-		for(int i2 = 0,i3 = FoodPropTypes.Length; i2< i3; i2++)
+		for(int i = 0; i < FoodPropTypes.Length; ++i)
 		{
-			m_STPropFoods[i2].proptype = FoodPropTypes[i2];
-			m_STPropFoods[i2].PropNum = 0;
-			m_STPropFoods[i2].PropIconName = FoodIconNames[i2];
-			m_STPropFoods[i2].PropSelected = false;
+			m_STPropFoods[i].proptype = FoodPropTypes[i];
+			m_STPropFoods[i].PropNum = 0;
+			m_STPropFoods[i].PropIconName = FoodIconNames[i];
+			m_STPropFoods[i].PropSelected = false;
 		}
 	}
 	

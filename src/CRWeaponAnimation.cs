@@ -22,9 +22,9 @@ public class CRWeaponAnimation:MonoBehaviour
     private String PlayThis;
 
     //第三人称手枪模型
-    private GameObject player;
+    private GameObject pistolModel;
     //第三人称步枪模型
-    private GameObject qiang1;
+    private GameObject rifleModel;
 	
     private void Awake()
     {
