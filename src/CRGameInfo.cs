@@ -355,21 +355,21 @@ public class CRGameInfo : MonoBehaviour {
         List<int> wantToDestoryIndex = new List<int>();
         for (int i = 0; i < props.Count;i++ )
         {
-            bool flag = true;
+            bool absent = true;
             for (int j = 0; j < dynamicPropSplit.Length; j++)
             {
                 
                 valveSplitStr = dynamicPropSplit[j].Split('&');
                 if (int.Parse(valveSplitStr[0]) == props[i].m_DynamicIndex)
                 {
-                    flag = false;
+                    absent = false;
                     break;
                 }
                
 
                 
             }
-            if (flag)
+            if (absent)
             {
                 wantToDestoryIndex.Add(i);
             }
@@ -399,7 +399,7 @@ public class CRGameInfo : MonoBehaviour {
         // none exists.
         for (int j= 0; j < dynamicPropSplit.Length; j++)
         {
-            bool flag = false;
+            bool found = false;
           
 
             valveSplitStr = dynamicPropSplit[j].Split('&');
@@ -407,7 +407,7 @@ public class CRGameInfo : MonoBehaviour {
             {
                 if (int.Parse(valveSplitStr[0]) == props[i].m_DynamicIndex)
                 {
-                    flag = true;
+                    found = true;
                     // Cutting at '(' and ')' and splitting on ',' turns "(1.0, 0.5, 2.0)" into
                     // "1.0", " 0.5" and " 2.0"; float.Parse accepts the leading spaces and reads
                     // them in the invariant format, whatever the device's.
@@ -425,7 +425,7 @@ public class CRGameInfo : MonoBehaviour {
                 }
                
             }
-            if (!flag)
+            if (!found)
             {
                
                 // A new prop is placed at the stored position with identity rotation; field 2

@@ -555,17 +555,17 @@ public class enemyLogic : MonoBehaviour {
 		Transform firePoint = transform.Find("FirePoint");
 		if (target.name == "PlayerPosition")
 		{
-			Vector3 forwarddd = transform.Find("EnemyAnimation/1_3").position - firePoint.position;
+			Vector3 aimDirection = transform.Find("EnemyAnimation/1_3").position - firePoint.position;
 			// Raises the direction by 0.2 on y, then snaps the 1_3 child to it instantly.
-			forwarddd.y += 0.2f;
-			tarRot = Quaternion.LookRotation(forwarddd);
+			aimDirection.y += 0.2f;
+			tarRot = Quaternion.LookRotation(aimDirection);
 			enemyLogicFireTran.rotation = tarRot;
 			
 		}else
 		{
-			Vector3 forwarddd = transform.Find("EnemyAnimation/1_3").position - firePoint.position;
-			forwarddd.y += 0.2f ;
-			tarRot = Quaternion.LookRotation(forwarddd);
+			Vector3 aimDirection = transform.Find("EnemyAnimation/1_3").position - firePoint.position;
+			aimDirection.y += 0.2f ;
+			tarRot = Quaternion.LookRotation(aimDirection);
 			enemyLogicFireTran.rotation = tarRot;
 		}
 		

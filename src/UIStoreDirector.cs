@@ -67,7 +67,7 @@ public class UIStoreDirector: MonoBehaviour
 	/// With a 1280-pixel-high screen, 1280 * 3 / 64 = 60, and the tip windows slide to y = 60 and y
 	/// = -60.
 	/// </summary>
-	private float deltaScreenHeight = (float)Screen.height * 3f/64f;    
+	private float deltaScreenHeight = Screen.height * 3f/64f;    
 	
 	public Material[] hatSkin = new Material[skinNum];
 	public Material[] bodySkin = new Material[skinNum];
@@ -199,7 +199,7 @@ public class UIStoreDirector: MonoBehaviour
 		curSkinId--;
 		if(curSkinId<0)
 		{
-			curSkinId = 19;
+			curSkinId = skinNum-1;
 		}
 		SetSkinData();
 	}
@@ -207,7 +207,7 @@ public class UIStoreDirector: MonoBehaviour
 	public void RightSkinBtnPressed()
 	{
 		curSkinId++;
-		if(curSkinId>19)
+		if(curSkinId>(skinNum-1))
 		{
 			curSkinId = 0;
 		}
@@ -222,7 +222,7 @@ public class UIStoreDirector: MonoBehaviour
 	/// </summary>
 	public void SkinSetUnlockBtnPressed()
 	{
-		bool flg = false;
+		bool isSet = false;
 		
 		if(!gSkinItemInfo[curSkinId].mIsEnabled)//unlock
 		{
@@ -249,8 +249,8 @@ public class UIStoreDirector: MonoBehaviour
 		}
 		else //set skin
 		{
-			flg = GrowthManagerKit.SetCurSettedSkin( skinNameList[curSkinId] );
-			if(flg)
+			isSet = GrowthManagerKit.SetCurSettedSkin( skinNameList[curSkinId] );
+			if(isSet)
 			{
 				skinUsingId = curSkinId;
 				GetSkinData();
@@ -420,7 +420,7 @@ public class UIStoreDirector: MonoBehaviour
 	/// </summary>
 	public void LeftPackBtnPressed()
 	{
-		bool flg = true;
+		bool isUnlocked = true;
 		curThemeIndex--;
 		if(curThemeIndex<0)
 		{
@@ -428,8 +428,8 @@ public class UIStoreDirector: MonoBehaviour
 		}
 		themeTextrue.transform.GetComponent<UITexture>().mainTexture = themeTextrueArray[curThemeIndex];
 		
-		flg = GrowthManagerKit.IsThemeUnlocked( themeAll[curThemeIndex] );
-		if(flg)
+		isUnlocked = GrowthManagerKit.IsThemeUnlocked( themeAll[curThemeIndex] );
+		if(isUnlocked)
 		{
 			unlockThemeBtn.SetActive(false);
 		}
@@ -450,7 +450,7 @@ public class UIStoreDirector: MonoBehaviour
 	
 	public void RightPackBtnPressed()
 	{
-		bool flg = true;
+		bool isUnlocked = true;
 		curThemeIndex++;
 		if(curThemeIndex>(themeNum-1))
 		{
@@ -458,8 +458,8 @@ public class UIStoreDirector: MonoBehaviour
 		}
 		themeTextrue.transform.GetComponent<UITexture>().mainTexture = themeTextrueArray[curThemeIndex];
 		
-		flg = GrowthManagerKit.IsThemeUnlocked( themeAll[curThemeIndex] );
-		if(flg)
+		isUnlocked = GrowthManagerKit.IsThemeUnlocked( themeAll[curThemeIndex] );
+		if(isUnlocked)
 		{
 			unlockThemeBtn.SetActive(false);
 		}
